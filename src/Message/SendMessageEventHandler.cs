@@ -1,0 +1,4 @@
+namespace SystemMigrator.Message
+{
+    public delegate int SendMessageEventHandler(Message message);
+}
