@@ -163,12 +163,22 @@ namespace SystemMigrator.Communication
                 {
                     try
                     {
-                        PipeSecurity security = new PipeSecurity();
-                        security.AddAccessRule(new PipeAccessRule(new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null), PipeAccessRights.ReadWrite, AccessControlType.Allow));
+                        if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                        {
+                            PipeSecurity security = new PipeSecurity();
+                            security.AddAccessRule(new PipeAccessRule(new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null), PipeAccessRights.ReadWrite, AccessControlType.Allow));
 
-                        m_namedPipeStream = new NamedPipeServerStream(ServerName, PipeDirection.InOut, 1,
-                            PipeTransmissionMode.Message, PipeOptions.WriteThrough | PipeOptions.Asynchronous,
-                            PipeBufferSize, PipeBufferSize, security);
+                            m_namedPipeStream = new NamedPipeServerStream(ServerName, PipeDirection.InOut, 1,
+                                PipeTransmissionMode.Message, PipeOptions.WriteThrough | PipeOptions.Asynchronous,
+                                PipeBufferSize, PipeBufferSize, security);
+                        }
+                        else
+                        {
+                            // Mono supports neither Message mode nor a PipeSecurity: Byte mode without the ACL.
+                            m_namedPipeStream = new NamedPipeServerStream(ServerName, PipeDirection.InOut, 1,
+                                PipeTransmissionMode.Byte, PipeOptions.WriteThrough | PipeOptions.Asynchronous,
+                                PipeBufferSize, PipeBufferSize);
+                        }
 
                         logger.Info("NamedPipe Server is waiting for a connection");
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Timers;
 using Alphaleonis.Win32.Filesystem;
+using Google.Protobuf;
 using NLog;
 
 using SystemMigrator.SystemInfo;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Google.Protobuf;
 using NLog;
 
 using SystemMigrator.SystemInfo;

@@ -1,3 +1,4 @@
+using Google.Protobuf;
 using NLog;
 using System;
 using System.Threading.Tasks;
@@ -7,6 +8,8 @@ using SystemMigrator.Message;
 
 namespace SystemMigrator.Handlers
 {
+    using Message = SystemMigrator.Message.Message;
+
     public class LoggerInfoHandler : IMessageHandler
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();
@@ -59,7 +62,6 @@ namespace SystemMigrator.Handlers
 
                         response.ErrorCode = CopyLogFilesResponse.Types.Error.Busy;
                         m_isTaskRunning = true;
-                        Task.Run(() => OnCopyLogFileRequest(request)).ContinueWith(task => m_isTaskRunning = false);
                     }
                     else
                     {
@@ -70,6 +72,11 @@ namespace SystemMigrator.Handlers
                     response.LogFileBaseName = string.Empty;
                     response.LogFilesCopied = 0;
                     SendResponse(response);
+                    // The copy starts once Busy is sent, so its result always comes after it.
+                    if (response.ErrorCode == CopyLogFilesResponse.Types.Error.Busy)
+                    {
+                        Task.Run(() => OnCopyLogFileRequest(request)).ContinueWith(task => m_isTaskRunning = false);
+                    }
                 }
                 else
                 {

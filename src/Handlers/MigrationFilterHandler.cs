@@ -1,3 +1,4 @@
+using Google.Protobuf;
 using NLog;
 using Alphaleonis.Win32.Filesystem;
 
@@ -15,6 +16,8 @@ using Directory = Alphaleonis.Win32.Filesystem.Directory;
 
 namespace SystemMigrator.Handlers
 {
+    using Message = SystemMigrator.Message.Message;
+
     public class MigrationFilterHandler : IMessageHandler
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();

@@ -473,13 +473,13 @@ namespace SystemMigrator.Handlers
                                 error = FileCopyReport.Types.Error.ShadowCopyCreateFailed;
                                 break;
                             default:
-                                error = FileCopyReport.Types.Error.UndefiniedError;
+                                error = FileCopyReport.Types.Error.UndefinedError;
                                 break;
                         }
                         break;
                     default:
                         logger.Error("Exception was not expected: {0}", task.Exception.InnerException.ToString());
-                        error = FileCopyReport.Types.Error.UndefiniedError;
+                        error = FileCopyReport.Types.Error.UndefinedError;
                         break;
                 }
             }

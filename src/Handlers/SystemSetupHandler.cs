@@ -1,3 +1,4 @@
+using Google.Protobuf;
 using NLog;
 using System;
 using System.IO;
@@ -9,6 +10,8 @@ using SystemMigrator.SystemSetup;
 
 namespace SystemMigrator.Handlers
 {
+    using Message = SystemMigrator.Message.Message;
+
     public class SystemSetupHandler : IMessageHandler
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();

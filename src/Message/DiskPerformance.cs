@@ -19,6 +19,9 @@ public static class DiskPerformanceReflection {
   /// <summary>
   /// Runs once, on first use, to build the descriptor from the embedded schema. The six names must
   /// follow the schema's field order.
+  /// Runs once, on first access to Descriptor. It parses the embedded schema bytes and binds
+  /// DiskPerformance, its six properties and its Error enum to that schema. The property names
+  /// are listed in field-number order.
   /// </summary>
   static DiskPerformanceReflection() {
     byte[] descriptorData = global::System.Convert.FromBase64String(
@@ -45,6 +48,11 @@ public static class DiskPerformanceReflection {
 #endregion
 
 #region Messages
+/// <summary>
+/// Result of a disk speed test. Every field defaults to zero or Success, and defaults are never
+/// written. So on the receiving side, a field left out and a field set to zero read back the
+/// same.
+/// </summary>
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
 public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
@@ -55,6 +63,7 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public static pbr::MessageDescriptor Descriptor {
     // The file declares one message, so index 0 is DiskPerformance.
+    // Index 0 because DiskPerformance is the only message type registered for this descriptor.
     get { return global::SystemMigrator.Message.DiskPerformanceReflection.Descriptor.MessageTypes[0]; }
   }
 
@@ -72,6 +81,7 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
 
   /// <summary>
   /// Every field is a value type, so this is a full copy.
+  /// Every field is a value type, so the copy shares nothing with the source.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public DiskPerformance(DiskPerformance other) : this() {
@@ -92,6 +102,7 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
   public const int ErrorCodeFieldNumber = 1;
   /// <summary>
   /// Success is 0, so a successful result carries no ErrorCode on the wire.
+  /// Success is 0, the wire default. A reply that omits ErrorCode reads back as Success.
   /// </summary>
   private global::SystemMigrator.Message.DiskPerformance.Types.Error errorCode_ = global::SystemMigrator.Message.DiskPerformance.Types.Error.Success;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -106,6 +117,7 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
   public const int DriveIDFieldNumber = 2;
   /// <summary>
   /// A DriveID of 0 is not serialized and reads back the same as an unset field.
+  /// A DriveID of 0 is never sent, so the receiver cannot tell it apart from an unset drive.
   /// </summary>
   private uint driveID_;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -121,6 +133,8 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
   /// <summary>
   /// Fields 3 and 4 are named in bytes per second, and fields 5 and 6 in I/O operations per second.
   /// A measured 0.0 is not written and reads back as 0.
+  /// The four speeds are doubles, and each one always costs a fixed 8 bytes on the wire when
+  /// non-zero.
   /// </summary>
   private double seqReadSpeedInBytesPerSecond_;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -169,6 +183,10 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
     return Equals(other as DiskPerformance);
   }
 
+  /// <summary>
+  /// Compares field by field after the null and same-reference shortcuts. The double comparisons
+  /// treat 0.0 and -0.0 as equal.
+  /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public bool Equals(DiskPerformance other) {
     if (ReferenceEquals(other, null)) {
@@ -189,6 +207,8 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public override int GetHashCode() {
+    // Starts at 1 and XORs in only non-default fields, so an all-default message hashes to 1.
+    // Fields Equals treats as equal contribute the same way, so equal messages hash alike.
     int hash = 1;
     if (ErrorCode != global::SystemMigrator.Message.DiskPerformance.Types.Error.Success) hash ^= ErrorCode.GetHashCode();
     if (DriveID != 0) hash ^= DriveID.GetHashCode();
@@ -205,6 +225,11 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
     return pb::JsonFormatter.ToDiagnosticString(this);
   }
 
+  /// <summary>
+  /// Writes only non-default fields, in field-number order. Each raw tag is field number * 8 +
+  /// wire type: 8 = 1*8+0 (varint enum), 16 = 2*8+0 (varint), 25 = 3*8+1 (fixed 64-bit), up to 49
+  /// = 6*8+1.
+  /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public void WriteTo(pb::CodedOutputStream output) {
     if (ErrorCode != global::SystemMigrator.Message.DiskPerformance.Types.Error.Success) {
@@ -261,6 +286,10 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
     return size;
   }
 
+  /// <summary>
+  /// Copies only fields that are non-default in other, so a merge can never reset a value back to
+  /// zero or Success. A null other is ignored.
+  /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public void MergeFrom(DiskPerformance other) {
     if (other == null) {
@@ -288,6 +317,10 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
     }
   }
 
+  /// <summary>
+  /// Reads until ReadTag returns 0 at end of input. Unknown tags are skipped and dropped, so they
+  /// are not written back out. If a field number repeats, the last value wins.
+  /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public void MergeFrom(pb::CodedInputStream input) {
     uint tag;
@@ -300,6 +333,8 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
           break;
         case 8: {
           // The unchecked cast keeps unknown error numbers as raw enum values.
+          // Plain cast: a number with no matching Error member is stored as is rather than
+          // rejected.
           errorCode_ = (global::SystemMigrator.Message.DiskPerformance.Types.Error) input.ReadEnum();
           break;
         }
@@ -334,14 +369,25 @@ public sealed partial class DiskPerformance : pb::IMessage<DiskPerformance> {
     /// <summary>
     /// This enum is numbered independently. Busy is 7 here but 2 in CleanDisk and
     /// SystemTrimCommand, so error values must not be mapped across message types by number.
+    /// These numbers are what travels on the wire, so renumbering an existing member changes its
+    /// meaning for the other side. OriginalName supplies the name ToString prints.
     /// </summary>
     public enum Error {
       [pbr::OriginalName("SUCCESS")] Success = 0,
       [pbr::OriginalName("NO_DRIVE")] NoDrive = 1,
+      /// <summary>
+      /// previous request in progress
+      /// </summary>
       [pbr::OriginalName("ALREADY_RUNNING")] AlreadyRunning = 2,
+      /// <summary>
+      /// for example, inaccessible drive
+      /// </summary>
       [pbr::OriginalName("FAILED_NO_MOUNT_POINT")] FailedNoMountPoint = 3,
       [pbr::OriginalName("FAILED_NO_SPACE")] FailedNoSpace = 4,
       [pbr::OriginalName("FAILED_FILE_CREATION")] FailedFileCreation = 5,
+      /// <summary>
+      /// file creation/write
+      /// </summary>
       [pbr::OriginalName("FAILED_READ_WRITE")] FailedReadWrite = 6,
       [pbr::OriginalName("BUSY")] Busy = 7,
     }

@@ -49,6 +49,9 @@ namespace SystemMigrator.Message {
   /// Outcome and progress of a file copy. The three counters are ulong, and the two lists hold the
   /// names of faulted files and directories. Default scalars are never written, and empty lists
   /// write nothing.
+  /// The result of a copy: an error code, three ulong counters and two ordered lists of failed
+  /// items. Fields at their default are never written, so a successful, all-zero report serializes
+  /// to zero bytes and reads back equal.
   /// </summary>
   public sealed class FileCopyReport : pb::IMessage<FileCopyReport> {
     private static readonly pb::MessageParser<FileCopyReport> _parser = new pb::MessageParser<FileCopyReport>(() => new FileCopyReport());
@@ -70,6 +73,10 @@ namespace SystemMigrator.Message {
     public FileCopyReport() {
     }
 
+    /// <summary>
+    /// This is a deep copy. The lists are cloned, so adding to the copy leaves the source
+    /// untouched; the strings are shared, and they are immutable.
+    /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public FileCopyReport(FileCopyReport other) : this() {
       errorCode_ = other.errorCode_;
@@ -138,6 +145,8 @@ namespace SystemMigrator.Message {
     /// <summary>
     /// The codec tag must stay 42 (field 5 * 8 + wire type 2, length-delimited) to match case 42 in
     /// MergeFrom.
+    /// Tag 42 is field 5 with wire type 2 (5 &lt;&lt; 3 | 2). Strings are not packed, so each
+    /// failed file carries its own tag.
     /// </summary>
     private static readonly pb::FieldCodec<string> _repeated_faultedFiles_codec
         = pb::FieldCodec.ForString(42);
@@ -183,6 +192,8 @@ namespace SystemMigrator.Message {
       if (FilesProcessed != other.FilesProcessed) return false;
       // The lists are compared element by element, in order, so the same names in a different
       // order are not equal.
+      // List equality compares element by element in order, so the same items in a different order
+      // are unequal.
       if(!faultedFiles_.Equals(other.faultedFiles_)) return false;
       if(!faultedDirectories_.Equals(other.faultedDirectories_)) return false;
       return true;
@@ -191,6 +202,8 @@ namespace SystemMigrator.Message {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override int GetHashCode() {
       int hash = 1;
+      // Default values are left out of the hash, like they are left off the wire, so equal
+      // messages hash alike.
       if (ErrorCode != global::SystemMigrator.Message.FileCopyReport.Types.Error.Success) hash ^= ErrorCode.GetHashCode();
       if (BytesProcessed != 0UL) hash ^= BytesProcessed.GetHashCode();
       if (DirectoriesProcessed != 0UL) hash ^= DirectoriesProcessed.GetHashCode();
@@ -231,12 +244,18 @@ namespace SystemMigrator.Message {
       faultedDirectories_.WriteTo(output, _repeated_faultedDirectories_codec);
     }
 
+    /// <summary>
+    /// Each branch must count exactly what the matching branch in WriteTo writes, or length
+    /// prefixes built from this size will not match the bytes written.
+    /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public int CalculateSize() {
       int size = 0;
       if (ErrorCode != global::SystemMigrator.Message.FileCopyReport.Types.Error.Success) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ErrorCode);
       }
+      // One tag byte plus a varint of 1 to 10 bytes. For example, 300 bytes processed needs 9
+      // bits, so it takes 1 + 2 = 3 bytes.
       if (BytesProcessed != 0UL) {
         size += 1 + pb::CodedOutputStream.ComputeUInt64Size(BytesProcessed);
       }
@@ -256,6 +275,8 @@ namespace SystemMigrator.Message {
     /// <summary>
     /// Scalars overwrite only when non-default in other, but the lists are appended. Merging the
     /// same report twice therefore lists every faulted entry twice. A null other does nothing.
+    /// Scalars are copied only when non-default, so a merge can never reset a counter to zero or
+    /// ErrorCode back to Success. Failed items are appended to, not replaced.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void MergeFrom(FileCopyReport other) {
@@ -278,6 +299,11 @@ namespace SystemMigrator.Message {
       faultedDirectories_.Add(other.faultedDirectories_);
     }
 
+    /// <summary>
+    /// Reads until tag 0, which marks the end of input or of the current limit. A scalar seen twice
+    /// keeps the last value, the string lists append, and unknown tags are skipped and dropped, so
+    /// they do not come back out of a later WriteTo.
+    /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void MergeFrom(pb::CodedInputStream input) {
       uint tag;
@@ -290,6 +316,8 @@ namespace SystemMigrator.Message {
             break;
           case 8: {
             // Plain cast: an unrecognised number is stored as is rather than rejected.
+            // The raw number is cast without a range check, so a code outside the declared members
+            // is kept as that number.
             errorCode_ = (global::SystemMigrator.Message.FileCopyReport.Types.Error) input.ReadEnum();
             break;
           }
@@ -324,6 +352,8 @@ namespace SystemMigrator.Message {
     public static class Types {
       /// <summary>
       /// Error codes when performing file copy operation
+      /// These numbers are the wire values; renumbering one changes the meaning of reports already
+      /// sent. Success must stay 0, because 0 is the value left off the wire.
       /// </summary>
       public enum Error {
         /// <summary>

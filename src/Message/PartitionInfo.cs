@@ -44,6 +44,11 @@ namespace SystemMigrator.Message {
 
   }
   #region Messages
+  /// <summary>
+  /// Describes one partition. Proto3 rules apply: a number left at zero, a string left empty or a
+  /// bool left false is never written, so a reader cannot tell an unset field from one set to that
+  /// default.
+  /// </summary>
   [global::System.Diagnostics.DebuggerDisplayAttribute("{ToString(),nq}")]
   public sealed partial class PartitionInfo : pb::IMessage<PartitionInfo> {
     private static readonly pb::MessageParser<PartitionInfo> _parser = new pb::MessageParser<PartitionInfo>(() => new PartitionInfo());
@@ -52,6 +57,8 @@ namespace SystemMigrator.Message {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pbr::MessageDescriptor Descriptor {
+      // Index 0 is this message's position in its schema file, so reordering messages there changes
+      // which descriptor this returns.
       get { return global::SystemMigrator.Message.PartitionInfoReflection.Descriptor.MessageTypes[0]; }
     }
 
@@ -143,6 +150,7 @@ namespace SystemMigrator.Message {
     public const int TypeFieldNumber = 5;
     /// <summary>
     /// The default 0 is Mbr, so a partition whose Type was never set reads back as Mbr.
+    /// The default 0 is PartitionType.Mbr, so a message that never set Type reads back as Mbr.
     /// </summary>
     private global::SystemMigrator.Message.PartitionInfo.Types.PartitionType type_ = 0;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -162,6 +170,8 @@ namespace SystemMigrator.Message {
       set {
         // Null throws ArgumentNullException. Use "" to clear the field, which is then left out of
         // the output.
+        // A null value throws ArgumentNullException. Use an empty string to clear the field, which
+        // also keeps it off the wire.
         label_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
@@ -189,6 +199,10 @@ namespace SystemMigrator.Message {
     }
 
     /// <summary>Field number for the "FileSystem" field.</summary>
+    /// <summary>
+    /// Fields 14 and 15 are declared here, but WriteTo emits fields in number order, so they are
+    /// written after MbrType (13).
+    /// </summary>
     public const int FileSystemFieldNumber = 14;
     /// <summary>
     /// Uses field number 14 although declared after field 8. The wire order follows field numbers,
@@ -321,6 +335,8 @@ namespace SystemMigrator.Message {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override int GetHashCode() {
+      // Fields at their default add nothing, so two messages that Equals treats as equal always get
+      // the same hash.
       int hash = 1;
       // Default fields are left out of the hash, matching WriteTo, so equal objects always hash
       // the same.
@@ -348,6 +364,10 @@ namespace SystemMigrator.Message {
       return pb::JsonFormatter.ToDiagnosticString(this);
     }
 
+    /// <summary>
+    /// Each tag is the field number times 8 plus the wire type. For example, Id is 1*8+0 = 8, Label
+    /// is 6*8+2 = 50 (length-prefixed) and MbrType is 13*8+0 = 104.
+    /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void WriteTo(pb::CodedOutputStream output) {
       if (Id != 0) {
@@ -415,6 +435,8 @@ namespace SystemMigrator.Message {
         output.WriteRawTag(120);
         output.WriteBool(IsBootable);
       }
+      // Field 16 gives 16*8 = 128, which needs more than seven bits, so the tag is written as the
+      // two-byte varint 128, 1.
       if (IsLogical != false) {
         // Field 16 gives tag 16 << 3 = 128. As a varint that is the two bytes 0x80 0x01, which
         // must stay in step with the 2 in CalculateSize.
@@ -477,6 +499,7 @@ namespace SystemMigrator.Message {
       }
       if (IsLogical != false) {
         // Two tag bytes for field 16 plus one byte for the bool.
+        // Two tag bytes for field 16, plus one byte for the bool.
         size += 2 + 1;
       }
       return size;
@@ -546,6 +569,7 @@ namespace SystemMigrator.Message {
       while ((tag = input.ReadTag()) != 0) {
       switch(tag) {
           default:
+            // Unknown tags are skipped and not kept, so serializing this message again drops them.
             input.SkipLastField();
             break;
           case 8: {
@@ -567,6 +591,8 @@ namespace SystemMigrator.Message {
           case 40: {
             // The number is cast unchecked, so values other than 0 to 2 are kept as unnamed
             // PartitionType values.
+            // Assigns the field directly. An enum number other than Mbr, Gpt or Raw is kept as its
+            // integer value, not rejected.
             type_ = (global::SystemMigrator.Message.PartitionInfo.Types.PartitionType) input.ReadEnum();
             break;
           }
@@ -613,6 +639,8 @@ namespace SystemMigrator.Message {
             break;
           }
           // ReadTag returns the decoded tag, so the two bytes 0x80 0x01 arrive here as 128.
+          // The two tag bytes 128, 1 arrive here as the single value 128 because ReadTag decodes the
+          // varint.
           case 128: {
             IsLogical = input.ReadBool();
             break;
@@ -629,6 +657,10 @@ namespace SystemMigrator.Message {
       /// Encoded as 0, 1 and 2. Renumbering would change how stored or sent partitions decode.
       /// </summary>
       public enum PartitionType {
+        /// <summary>
+        /// OriginalName gives the schema spelling used by the JSON formatter. Mbr must stay 0, since
+        /// proto3 requires the first value to be zero.
+        /// </summary>
         [pbr::OriginalName("MBR")] Mbr = 0,
         [pbr::OriginalName("GPT")] Gpt = 1,
         [pbr::OriginalName("RAW")] Raw = 2,

@@ -87,6 +87,8 @@ namespace SystemMigrator.Message
         /// SystemSummary pairs the computer's maker and model strings with five sub-messages.
         /// Unlike strings, sub-message fields may be null, and null means "not present". An empty
         /// sub-message counts as present and is written.
+        /// One shared parser. Its factory makes a new empty instance for each parse, which
+        /// MergeFrom(CodedInputStream) then fills.
         /// </summary>
         private static readonly pb::MessageParser<SystemSummary> _parser = new pb::MessageParser<SystemSummary>(() => new SystemSummary());
 
@@ -97,6 +99,8 @@ namespace SystemMigrator.Message
         public static pbr::MessageDescriptor Descriptor
         {
             // Index 0 means SystemSummary must stay the first message in its file descriptor.
+            // Index 0 is the first message type in the file descriptor from SystemSummaryReflection.
+            // Reordering message declarations there changes which descriptor this returns.
             get { return global::SystemMigrator.Message.SystemSummaryReflection.Descriptor.MessageTypes[0]; }
         }
 
@@ -114,6 +118,8 @@ namespace SystemMigrator.Message
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         public SystemSummary(SystemSummary other) : this()
         {
+            // Strings are immutable, so sharing the reference is enough. The nested messages below are
+            // cloned so the copy owns its own nested state.
             computerManufacturer_ = other.computerManufacturer_;
             computerModel_ = other.computerModel_;
             // Sub-messages are cloned, not shared, so the copy and the source can be changed
@@ -128,6 +134,7 @@ namespace SystemMigrator.Message
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         public SystemSummary Clone()
         {
+            // Deep copy: nested messages are cloned, not shared.
             return new SystemSummary(this);
         }
 
@@ -142,6 +149,8 @@ namespace SystemMigrator.Message
             set
             {
                 // CheckNotNull throws ArgumentNullException on null. Use "" to clear the field.
+                // Throws ArgumentNullException on null, so string fields are never null. That is what lets
+                // WriteTo, CalculateSize, GetHashCode and MergeFrom read Length without a null check.
                 computerManufacturer_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
             }
         }
@@ -176,6 +185,8 @@ namespace SystemMigrator.Message
                 // There is no null check here, unlike the string setters, because null is the
                 // "absent" state for a message field. The instance is stored as given, not copied,
                 // so later changes made through the caller's reference show up here.
+                // Null is accepted and clears the field. The object is stored by reference, so changes
+                // made through the caller's reference show up in this message.
                 baseBoardInfo_ = value;
             }
         }
@@ -241,12 +252,14 @@ namespace SystemMigrator.Message
         {
             // For any type other than SystemSummary, "as" yields null, which the typed overload
             // turns into false.
+            // An argument of another type becomes null through "as" and compares unequal.
             return Equals(other as SystemSummary);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         public bool Equals(SystemSummary other)
         {
+            // Null is never equal, and the same instance always is, without comparing fields.
             if (ReferenceEquals(other, null))
             {
                 return false;
@@ -259,6 +272,8 @@ namespace SystemMigrator.Message
             if (ComputerModel != other.ComputerModel) return false;
             // object.Equals treats two nulls as equal, and null versus an empty sub-message as
             // different. Presence therefore counts toward equality, not just field values.
+            // object.Equals treats two nulls as equal and null against an instance as unequal; otherwise
+            // it calls the nested Equals.
             if (!object.Equals(BaseBoardInfo, other.BaseBoardInfo)) return false;
             if (!object.Equals(BiosInfo, other.BiosInfo)) return false;
             if (!object.Equals(MemoryInfo, other.MemoryInfo)) return false;
@@ -270,6 +285,9 @@ namespace SystemMigrator.Message
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         public override int GetHashCode()
         {
+            // Starts at 1 and XORs in only non-default fields, so two messages that Equals calls equal
+            // also hash equally. XOR ignores which field a value came from, so swapping two string
+            // values gives the same hash; Equals still tells them apart.
             int hash = 1;
             if (ComputerManufacturer.Length != 0) hash ^= ComputerManufacturer.GetHashCode();
             if (ComputerModel.Length != 0) hash ^= ComputerModel.GetHashCode();
@@ -288,14 +306,20 @@ namespace SystemMigrator.Message
         {
             // The JSON form prints every non-default field, including serial numbers and the
             // OperatingSystem User, so anything that logs it records those values.
+            // Produces JSON for logs and debugging, not a format meant to be parsed back.
             return pb::JsonFormatter.ToDiagnosticString(this);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         public void WriteTo(pb::CodedOutputStream output)
         {
+            // Empty strings, false and zero are never written. After a round trip, a field holding its
+            // default cannot be told apart from one that was never set.
             if (ComputerManufacturer.Length != 0)
             {
+                // Tag 10 is field 1 with wire type 2 (length-delimited): (1 << 3) | 2. The case labels in
+                // MergeFrom(CodedInputStream) must use the same values, so renumbering a field means
+                // changing both places and CalculateSize.
                 output.WriteRawTag(10);
                 output.WriteString(ComputerManufacturer);
             }
@@ -306,10 +330,14 @@ namespace SystemMigrator.Message
             }
             // A non-null sub-message is written even when every field in it is default: tag 26,
             // then length 0, which is two bytes. That keeps presence intact across a round trip.
+            // A null submessage writes nothing, but an empty instance still writes its tag and a zero
+            // length. The two stay distinct after parsing, and Equals treats them as different.
             if (baseBoardInfo_ != null)
             {
                 // Tag 26 is field 3 with wire type 2: 3 << 3 | 2 = 26. The sub-messages below use
                 // 34, 42, 50 and 58 for fields 4 to 7 in the same way.
+                // 26 = (3 << 3) | 2. Submessages are length-delimited like strings, so a present but empty
+                // BaseBoard costs two bytes: the tag and a length of 0.
                 output.WriteRawTag(26);
                 output.WriteMessage(BaseBoardInfo);
             }
@@ -395,6 +423,8 @@ namespace SystemMigrator.Message
             // source sub-message leaves the target as it was.
             if (other.baseBoardInfo_ != null)
             {
+                // Merges into a fresh instance instead of taking other's object, so this message never
+                // shares nested state with other. Later changes to other do not show up here.
                 if (baseBoardInfo_ == null)
                 {
                     baseBoardInfo_ = new global::SystemMigrator.Message.SystemSummary.Types.BaseBoard();
@@ -443,10 +473,15 @@ namespace SystemMigrator.Message
             uint tag;
             // ReadTag returns 0 at the end of the input, or at the end of an enclosing length
             // limit, and that ends the loop.
+            // ReadTag returns 0 only at the end of the input or of the current length limit, which ends
+            // the loop.
             while ((tag = input.ReadTag()) != 0)
             {
                 switch (tag)
                 {
+                    // Tags with an unknown field number, or a known number with an unexpected wire type, are
+                    // skipped rather than rejected, so data with extra fields still parses. Skipped fields
+                    // are dropped and are not written back by WriteTo.
                     default:
                         // Unknown tags are skipped and not stored, so writing this message back
                         // drops them.
@@ -454,6 +489,7 @@ namespace SystemMigrator.Message
                         break;
                     case 10:
                         {
+                            // If a string field appears more than once, the last value read wins.
                             ComputerManufacturer = input.ReadString();
                             break;
                         }
@@ -467,12 +503,16 @@ namespace SystemMigrator.Message
                             // If this tag appears more than once, the later record merges into the
                             // same instance. Fields from both records combine, and later
                             // non-default values win.
+                            // A submessage seen more than once is merged into the existing instance instead of
+                            // replacing it, the same rule MergeFrom(SystemSummary) follows.
                             if (baseBoardInfo_ == null)
                             {
                                 baseBoardInfo_ = new global::SystemMigrator.Message.SystemSummary.Types.BaseBoard();
                             }
                             // ReadMessage reads the length prefix and confines the nested parse to
                             // that many bytes. The sub-message's own loop stops at that limit.
+                            // Reads the length prefix first and limits parsing of the nested message to that many
+                            // bytes.
                             input.ReadMessage(baseBoardInfo_);
                             break;
                         }
@@ -516,9 +556,14 @@ namespace SystemMigrator.Message
             }
         }
 
+        /// <summary>Container for nested types declared in the SystemSummary message type.</summary>
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         public static partial class Types
         {
+            /// <summary>
+            /// Mainboard details. AhciEnabled and TrimEnabled default to false, which is also what an
+            /// absent field reads as, so "off" and "not reported" look the same.
+            /// </summary>
             public sealed partial class BaseBoard : pb::IMessage<BaseBoard>
             {
                 /// <summary>
@@ -536,6 +581,8 @@ namespace SystemMigrator.Message
                 {
                     // Index 0 means BaseBoard must stay the first nested type of SystemSummary, as
                     // listed in the reflection setup.
+                    // NestedTypes follows declaration order: BaseBoard 0, BIOS 1, Memory 2, OperatingSystem
+                    // 3, Processor 4. Inserting a nested type before an existing one shifts these indices.
                     get { return global::SystemMigrator.Message.SystemSummary.Descriptor.NestedTypes[0]; }
                 }
 
@@ -731,6 +778,7 @@ namespace SystemMigrator.Message
                     // field 6.
                     if (AhciEnabled != false)
                     {
+                        // 40 = (5 << 3) | 0, the varint wire type. Only true reaches the stream.
                         output.WriteRawTag(40);
                         output.WriteBool(AhciEnabled);
                     }
@@ -765,6 +813,7 @@ namespace SystemMigrator.Message
                     {
                         // One tag byte plus one value byte. A true bool always encodes as the
                         // single varint byte 1.
+                        // One tag byte plus one value byte, since true encodes as the single varint byte 1.
                         size += 1 + 1;
                     }
                     if (TrimEnabled != false)
@@ -857,6 +906,10 @@ namespace SystemMigrator.Message
 
             }
 
+            /// <summary>
+            /// Firmware details. IsUEFI false covers both a reported false and a value that was never
+            /// set.
+            /// </summary>
             public sealed partial class BIOS : pb::IMessage<BIOS>
             {
                 /// <summary>
@@ -999,6 +1052,7 @@ namespace SystemMigrator.Message
                     if (IsUEFI != false)
                     {
                         // Tag 24 is field 3 with wire type 0: 3 << 3 | 0 = 24.
+                        // 24 = (3 << 3) | 0, varint.
                         output.WriteRawTag(24);
                         output.WriteBool(IsUEFI);
                     }
@@ -1078,6 +1132,10 @@ namespace SystemMigrator.Message
 
             }
 
+            /// <summary>
+            /// Three unsigned counts. The code sets no unit and enforces no relation between them;
+            /// MemoryAvailable, for instance, may exceed TotalMemorySize.
+            /// </summary>
             public sealed partial class Memory : pb::IMessage<Memory>
             {
                 /// <summary>
@@ -1191,6 +1249,7 @@ namespace SystemMigrator.Message
                 public override int GetHashCode()
                 {
                     int hash = 1;
+                    // Zero means "not set" here. A real zero is not written and reads back as 0 anyway.
                     if (TotalMemorySize != 0UL) hash ^= TotalMemorySize.GetHashCode();
                     if (MemoryAvailable != 0UL) hash ^= MemoryAvailable.GetHashCode();
                     if (MemoryUsedByService != 0UL) hash ^= MemoryUsedByService.GetHashCode();
@@ -1209,6 +1268,7 @@ namespace SystemMigrator.Message
                     if (TotalMemorySize != 0UL)
                     {
                         // Tags 8, 16 and 24 are fields 1, 2 and 3 with wire type 0 (varint).
+                        // 8 = (1 << 3) | 0, varint.
                         output.WriteRawTag(8);
                         output.WriteUInt64(TotalMemorySize);
                     }
@@ -1232,6 +1292,9 @@ namespace SystemMigrator.Message
                     {
                         // A value of 17,179,869,184 (2^34) needs 35 bits, so it takes 5 varint
                         // bytes, and with the tag the field takes 6.
+                        // ComputeUInt64Size gives the varint length, from 1 to 10 bytes at 7 bits per byte. A
+                        // value of 17179869184 (2^34) needs 35 bits and so 5 bytes, making the field 6 bytes
+                        // with its tag.
                         size += 1 + pb::CodedOutputStream.ComputeUInt64Size(TotalMemorySize);
                     }
                     if (MemoryAvailable != 0UL)
@@ -1254,6 +1317,8 @@ namespace SystemMigrator.Message
                     }
                     // A zero in the source never overwrites, so a merge cannot lower a counter to
                     // zero.
+                    // A zero in other leaves the current count in place, so merging cannot reset a count to
+                    // 0.
                     if (other.TotalMemorySize != 0UL)
                     {
                         TotalMemorySize = other.TotalMemorySize;
@@ -1301,6 +1366,10 @@ namespace SystemMigrator.Message
 
             }
 
+            /// <summary>
+            /// Operating system and user details. Every string defaults to empty; IsUserAdmin false means
+            /// either not an admin or not reported.
+            /// </summary>
             public sealed partial class OperatingSystem : pb::IMessage<OperatingSystem>
             {
                 /// <summary>
@@ -1664,6 +1733,10 @@ namespace SystemMigrator.Message
 
             }
 
+            /// <summary>
+            /// Processor details. Architecture here is an unsigned number, unlike the string Architecture
+            /// in OperatingSystem.
+            /// </summary>
             public sealed partial class Processor : pb::IMessage<Processor>
             {
                 /// <summary>
@@ -1802,6 +1875,7 @@ namespace SystemMigrator.Message
                     }
                     if (Architecture != 0)
                     {
+                        // 16 = (2 << 3) | 0, varint.
                         output.WriteRawTag(16);
                         output.WriteUInt32(Architecture);
                     }
@@ -1824,6 +1898,8 @@ namespace SystemMigrator.Message
                     {
                         // Values up to 127 take one varint byte and 128 takes two. A CoreNumber of
                         // 8 therefore costs 1 + 1 = 2 bytes.
+                        // Both uint fields are varints of 1 to 5 bytes. A CoreNumber of 8 fits in one byte, so
+                        // it costs 2 with its tag; 300 needs two bytes, so 3 in all.
                         size += 1 + pb::CodedOutputStream.ComputeUInt32Size(Architecture);
                     }
                     if (CoreNumber != 0)
@@ -1846,6 +1922,7 @@ namespace SystemMigrator.Message
                     }
                     // A zero in the source never overwrites, so a merge cannot reset Architecture
                     // or CoreNumber to zero.
+                    // Zero in other means "not set" and never overwrites a value already here.
                     if (other.Architecture != 0)
                     {
                         Architecture = other.Architecture;

@@ -2,11 +2,13 @@ using NLog;
 using SystemMigrator.Communication;
 using SystemMigrator.Handlers;
 using SystemMigrator.Message;
+#if PENDING
 using SystemMigrator.Migration;
 using SystemMigrator.Smart;
 using SystemMigrator.SystemBootability;
 using SystemMigrator.SystemInfo;
 using SystemMigrator.SystemSetup;
+#endif
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -21,6 +23,7 @@ namespace SystemMigrator.Service
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();
 
+#if PENDING
         private ISystemDataService m_systemService;
         private ISmartDataService m_smartService;
         private IDiskBenchmarkService m_benchmarkService;
@@ -33,6 +36,7 @@ namespace SystemMigrator.Service
         private DiskPartDriver m_diskPartDriver;
         private BcdDriver m_bcdDriver;
         private RegistryMountTableDriver m_registryDriver;
+#endif
 
         private List<IMessageHandler> m_handlers;
         private Thread m_handlerThread = null;
@@ -47,6 +51,8 @@ namespace SystemMigrator.Service
             m_handlerThread = new Thread(() =>
             {
                 LogManager.GetCurrentClassLogger().Info(@"Started");
+                // Creates this thread's dispatcher before the engine looks it up.
+                _ = Dispatcher.CurrentDispatcher;
                 threadStarted.Set();
                 Dispatcher.Run();
                 LogManager.GetCurrentClassLogger().Info(@"Finished");
@@ -86,9 +92,11 @@ namespace SystemMigrator.Service
         {
             if (disposing)
             {
+#if PENDING
                 if (m_analyzeService is IDisposable) ((IDisposable)m_analyzeService).Dispose();
                 if (m_systemService is IDisposable) ((IDisposable)m_systemService).Dispose();
                 if (m_registryDriver != null) m_registryDriver.Dispose();
+#endif
                 if (m_handlers != null)
                     foreach (var handler in m_handlers)
                     {
@@ -101,6 +109,7 @@ namespace SystemMigrator.Service
 
         private void CreateServices()
         {
+#if PENDING
             m_smartService = new SmartDataService();
             m_systemService = new SystemDataService();
             m_migrationService = new MigrationService();
@@ -114,6 +123,7 @@ namespace SystemMigrator.Service
             m_analyzeService = new DiskAnalyzeService();
 
             m_diskPartService = new DiskPartService(m_systemService, m_diskPartDriver);
+#endif
         }
         private void CreateHandlers(MessageDispatcher dispatcher)
         {
@@ -127,10 +137,13 @@ namespace SystemMigrator.Service
             m_handlers = new List<IMessageHandler>();
             m_handlers.Add(new ServiceInfoHandler());
             m_handlers.Add(new LoggerInfoHandler(currentLogFilePath, archiveDirPath));
+#if PENDING
             m_handlers.Add(new SmartHandler(m_smartService, m_systemService));
             m_handlers.Add(new SystemInfoHandler(m_systemService));
+#endif
             m_handlers.Add(new SystemSetupHandler(null));
             // One handler per request type, and both share the same analyze service.
+#if PENDING
             m_handlers.Add(new DiskAnalyzeHandler(m_systemService, m_analyzeService, MessageId.FileTypeRequest));
             m_handlers.Add(new DiskAnalyzeHandler(m_systemService, m_analyzeService, MessageId.MigrationFilterTypeRequest));
             m_handlers.Add(new DiskBenchmarkHandler(m_benchmarkService, m_systemService));
@@ -139,6 +152,7 @@ namespace SystemMigrator.Service
             m_handlers.Add(new PartitionHandler(m_systemService, m_diskPartService));
             m_handlers.Add(new MigrationHandler(m_migrationService, m_systemService, m_shadowCopyDriver));
             m_handlers.Add(new BootabilityHandler(m_systemService, m_diskPartService, m_bcdDriver, m_registryDriver));
+#endif
 
             // register handlers
             foreach (var handler in m_handlers)

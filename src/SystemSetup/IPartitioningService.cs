@@ -18,9 +18,16 @@ namespace SystemMigrator.SystemSetup
         bool MarkPartitionActive(uint diskId, uint partitionId);
 
         // Partition formating
+        /// <summary>
+        /// Quick format is off by default, so a plain call does a full format.
+        /// </summary>
         bool FormatPartition(uint diskId, uint partitionId, DiskPartData.FileSystemType type, string label = "", bool quick = false);
 
         // Changing partitions
+        /// <summary>
+        /// GPT takes a partition type string and MBR a one-byte type code; both give the new
+        /// partition id through the out value.
+        /// </summary>
         bool CreatePartitionMBR(uint diskId, ulong sizeInBytes, ulong offsetInBytes, byte type, out int createdPartitionId);
         /// <summary>
         /// The out id is the key of the partition that appeared after the call; callers should read
