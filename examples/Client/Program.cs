@@ -25,6 +25,9 @@ namespace SystemMigrator.Examples
             { MessageId.CopyLogFileRequest, CopyLogFilesRequest.Descriptor },
             { MessageId.CopyLogFileResponse, CopyLogFilesResponse.Descriptor },
             { MessageId.SystemTrimCommand, SystemTrimCommand.Descriptor },
+            { MessageId.SystemInfo, SystemMigrator.Message.SystemInfo.Descriptor },
+            { MessageId.SystemReport, SystemSummary.Descriptor },
+            { MessageId.Error, Error.Descriptor },
         };
 
         /// <summary>

@@ -6,7 +6,9 @@ using SystemMigrator.Message;
 using SystemMigrator.Migration;
 using SystemMigrator.Smart;
 using SystemMigrator.SystemBootability;
+#endif
 using SystemMigrator.SystemInfo;
+#if PENDING
 using SystemMigrator.SystemSetup;
 #endif
 using System;
@@ -23,8 +25,8 @@ namespace SystemMigrator.Service
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();
 
-#if PENDING
         private ISystemDataService m_systemService;
+#if PENDING
         private ISmartDataService m_smartService;
         private IDiskBenchmarkService m_benchmarkService;
         private IDiskAnalyzeService m_analyzeService;
@@ -94,7 +96,9 @@ namespace SystemMigrator.Service
             {
 #if PENDING
                 if (m_analyzeService is IDisposable) ((IDisposable)m_analyzeService).Dispose();
+#endif
                 if (m_systemService is IDisposable) ((IDisposable)m_systemService).Dispose();
+#if PENDING
                 if (m_registryDriver != null) m_registryDriver.Dispose();
 #endif
                 if (m_handlers != null)
@@ -111,7 +115,9 @@ namespace SystemMigrator.Service
         {
 #if PENDING
             m_smartService = new SmartDataService();
+#endif
             m_systemService = new SystemDataService();
+#if PENDING
             m_migrationService = new MigrationService();
 
             m_shadowCopyDriver = new ShadowCopyDriver();
@@ -139,8 +145,8 @@ namespace SystemMigrator.Service
             m_handlers.Add(new LoggerInfoHandler(currentLogFilePath, archiveDirPath));
 #if PENDING
             m_handlers.Add(new SmartHandler(m_smartService, m_systemService));
-            m_handlers.Add(new SystemInfoHandler(m_systemService));
 #endif
+            m_handlers.Add(new SystemInfoHandler(m_systemService));
             m_handlers.Add(new SystemSetupHandler(null));
             // One handler per request type, and both share the same analyze service.
 #if PENDING

@@ -168,6 +168,18 @@ namespace SystemMigrator.SystemInfo
 
 
         /// <summary>
+        /// The mock has no report source: the report stays the default one.
+        /// </summary>
+        public void ReloadSystemReport()
+        {
+        }
+
+        public SystemReport SystemReport()
+        {
+            return new SystemReport();
+        }
+
+        /// <summary>
         /// Returns a copy of the dictionary taken under the lock, so callers can iterate while a
         /// reload runs; the Disk objects themselves are shared.
         /// </summary>
