@@ -28,6 +28,8 @@ namespace SystemMigrator.Examples
             { MessageId.SystemInfo, SystemMigrator.Message.SystemInfo.Descriptor },
             { MessageId.SystemReport, SystemSummary.Descriptor },
             { MessageId.Error, Error.Descriptor },
+            { MessageId.SmartRequest, SmartRequest.Descriptor },
+            { MessageId.Smart, Message.Smart.Descriptor },
         };
 
         /// <summary>

@@ -197,7 +197,7 @@ namespace SystemMigrator.Handlers
 
             try
             {
-                Dictionary<byte, SmartAttribute> wmiAttributes = m_smartService.GetSmartData(driveId, deviceInstancePath);
+                Dictionary<int, SmartAttribute> wmiAttributes = m_smartService.GetSmartData(driveId, deviceInstancePath);
                 // Attributes are added in the order the dictionary yields them, with no sorting by
                 // id.
                 foreach (SmartAttribute attribute in wmiAttributes.Values)

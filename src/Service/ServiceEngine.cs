@@ -4,7 +4,9 @@ using SystemMigrator.Handlers;
 using SystemMigrator.Message;
 #if PENDING
 using SystemMigrator.Migration;
+#endif
 using SystemMigrator.Smart;
+#if PENDING
 using SystemMigrator.SystemBootability;
 #endif
 using SystemMigrator.SystemInfo;
@@ -26,8 +28,8 @@ namespace SystemMigrator.Service
         private static Logger logger = LogManager.GetCurrentClassLogger();
 
         private ISystemDataService m_systemService;
-#if PENDING
         private ISmartDataService m_smartService;
+#if PENDING
         private IDiskBenchmarkService m_benchmarkService;
         private IDiskAnalyzeService m_analyzeService;
 
@@ -113,9 +115,7 @@ namespace SystemMigrator.Service
 
         private void CreateServices()
         {
-#if PENDING
             m_smartService = new SmartDataService();
-#endif
             m_systemService = new SystemDataService();
 #if PENDING
             m_migrationService = new MigrationService();
@@ -143,9 +143,7 @@ namespace SystemMigrator.Service
             m_handlers = new List<IMessageHandler>();
             m_handlers.Add(new ServiceInfoHandler());
             m_handlers.Add(new LoggerInfoHandler(currentLogFilePath, archiveDirPath));
-#if PENDING
             m_handlers.Add(new SmartHandler(m_smartService, m_systemService));
-#endif
             m_handlers.Add(new SystemInfoHandler(m_systemService));
             m_handlers.Add(new SystemSetupHandler(null));
             // One handler per request type, and both share the same analyze service.

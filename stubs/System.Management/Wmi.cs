@@ -207,10 +207,28 @@ namespace System.Management
         }
     }
 
+    public class InvokeMethodOptions
+    {
+    }
+
+    /// <summary>
+    /// The repository holds instances only: it serves no methods, and invoking one fails as WMI
+    /// fails for a method the provider does not implement.
+    /// </summary>
     public class ManagementObject : ManagementBaseObject
     {
         internal ManagementObject(IEnumerable<PropertyData> properties, string className) : base(properties, className)
         {
+        }
+
+        public ManagementBaseObject GetMethodParameters(string methodName)
+        {
+            return new ManagementBaseObject(new PropertyData[0], "__PARAMETERS");
+        }
+
+        public ManagementBaseObject InvokeMethod(string methodName, ManagementBaseObject inParameters, InvokeMethodOptions options)
+        {
+            throw new ManagementException("Not supported: " + ClassName + "." + methodName);
         }
     }
 

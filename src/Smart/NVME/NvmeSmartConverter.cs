@@ -1,6 +1,6 @@
 using NLog;
 using SystemMigrator.Utils;
-using SystemMigrator.Utils.WinApi.DiskApi;
+using static SystemMigrator.Utils.WinApi.DiskApi;
 using System;
 
 namespace SystemMigrator.Smart.NVME
