@@ -30,6 +30,8 @@ namespace SystemMigrator.Examples
             { MessageId.Error, Error.Descriptor },
             { MessageId.SmartRequest, SmartRequest.Descriptor },
             { MessageId.Smart, Message.Smart.Descriptor },
+            { MessageId.DiskBenchmarkRequest, DiskPerformanceRequest.Descriptor },
+            { MessageId.DiskBenchmarkResponse, DiskPerformance.Descriptor },
         };
 
         /// <summary>

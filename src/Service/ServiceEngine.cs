@@ -29,8 +29,8 @@ namespace SystemMigrator.Service
 
         private ISystemDataService m_systemService;
         private ISmartDataService m_smartService;
-#if PENDING
         private IDiskBenchmarkService m_benchmarkService;
+#if PENDING
         private IDiskAnalyzeService m_analyzeService;
 
         private IMigrationService m_migrationService;
@@ -124,8 +124,10 @@ namespace SystemMigrator.Service
             m_diskPartDriver = new DiskPartDriver(false, null);
             m_bcdDriver = new BcdDriver();
             m_registryDriver = new RegistryMountTableDriver();
+#endif
 
             m_benchmarkService = new DiskBenchmarkService();
+#if PENDING
             m_analyzeService = new DiskAnalyzeService();
 
             m_diskPartService = new DiskPartService(m_systemService, m_diskPartDriver);
@@ -150,7 +152,9 @@ namespace SystemMigrator.Service
 #if PENDING
             m_handlers.Add(new DiskAnalyzeHandler(m_systemService, m_analyzeService, MessageId.FileTypeRequest));
             m_handlers.Add(new DiskAnalyzeHandler(m_systemService, m_analyzeService, MessageId.MigrationFilterTypeRequest));
+#endif
             m_handlers.Add(new DiskBenchmarkHandler(m_benchmarkService, m_systemService));
+#if PENDING
             m_handlers.Add(new FileSystemTreeHandler());
             m_handlers.Add(new MigrationFilterHandler(m_systemService));
             m_handlers.Add(new PartitionHandler(m_systemService, m_diskPartService));
