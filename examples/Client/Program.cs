@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
+using System.Text.RegularExpressions;
 using Google.Protobuf;
 using Google.Protobuf.Reflection;
 using SystemMigrator.Message;
@@ -32,6 +33,12 @@ namespace SystemMigrator.Examples
             { MessageId.Smart, Message.Smart.Descriptor },
             { MessageId.DiskBenchmarkRequest, DiskPerformanceRequest.Descriptor },
             { MessageId.DiskBenchmarkResponse, DiskPerformance.Descriptor },
+            { MessageId.FileList, FileList.Descriptor },
+            { MessageId.FileTypeRequest, FileTypeStructureRequest.Descriptor },
+            { MessageId.FileTypeResponse, FileTypeStructure.Descriptor },
+            { MessageId.MigrationFilterTypeRequest, FileTypeStructureRequest.Descriptor },
+            { MessageId.MigrationFilterTypeResponse, FileTypeStructure.Descriptor },
+            { MessageId.MigrationFilterSystemPaths, MigrationFilterSystemPaths.Descriptor },
         };
 
         /// <summary>
@@ -50,7 +57,16 @@ namespace SystemMigrator.Examples
             int seconds = args.Length > 2 ? int.Parse(args[2]) : 10;
 
             var request = new Message.Message(id);
-            request.Payload = Messages.ContainsKey(id) ? JsonParser.Default.Parse(args[1], Messages[id]).ToByteArray() : new byte[0];
+            if (id == MessageId.FileListRequest)
+            {
+                // FileListRequest's own descriptor does not load, so its one field is read by hand.
+                string dirPath = Regex.Unescape(Regex.Match(args[1], "\"DirPath\"\\s*:\\s*\"((?:[^\"\\\\]|\\\\.)*)\"").Groups[1].Value);
+                request.Payload = new FileListRequest { DirPath = dirPath }.ToByteArray();
+            }
+            else
+            {
+                request.Payload = Messages.ContainsKey(id) ? JsonParser.Default.Parse(args[1], Messages[id]).ToByteArray() : new byte[0];
+            }
 
             using (var pipe = new NamedPipeClientStream(".", "SystemMigratorServer", PipeDirection.InOut))
             {

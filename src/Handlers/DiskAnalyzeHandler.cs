@@ -104,6 +104,9 @@ namespace SystemMigrator.Handlers
                         case FileTypeStructure.Types.Error.Busy:
                             logger.Info("File type request processed [{0}]", request.Action.ToString());
                             SendDiskAnalyzeReport(error);
+                            // Reports start once Busy is sent, so the final report always comes after it.
+                            if (error == FileTypeStructure.Types.Error.Busy)
+                                m_reportGenerationTimer.Start();
                             break;
                         default:
                             logger.Warn("Unable to complete file type request [{0}]: {1}", request.Action.ToString(), error.ToString());
@@ -154,8 +157,6 @@ namespace SystemMigrator.Handlers
             {
                 logger.Info("Starting disk analyze process...");
                 error = StartDiskAnalyze(request);
-                if (error == FileTypeStructure.Types.Error.Busy)
-                    m_reportGenerationTimer.Start();
             }
 
             return error;

@@ -30,8 +30,8 @@ namespace SystemMigrator.Service
         private ISystemDataService m_systemService;
         private ISmartDataService m_smartService;
         private IDiskBenchmarkService m_benchmarkService;
-#if PENDING
         private IDiskAnalyzeService m_analyzeService;
+#if PENDING
 
         private IMigrationService m_migrationService;
         private IPartitioningService m_diskPartService;
@@ -96,9 +96,7 @@ namespace SystemMigrator.Service
         {
             if (disposing)
             {
-#if PENDING
                 if (m_analyzeService is IDisposable) ((IDisposable)m_analyzeService).Dispose();
-#endif
                 if (m_systemService is IDisposable) ((IDisposable)m_systemService).Dispose();
 #if PENDING
                 if (m_registryDriver != null) m_registryDriver.Dispose();
@@ -127,9 +125,9 @@ namespace SystemMigrator.Service
 #endif
 
             m_benchmarkService = new DiskBenchmarkService();
-#if PENDING
             m_analyzeService = new DiskAnalyzeService();
 
+#if PENDING
             m_diskPartService = new DiskPartService(m_systemService, m_diskPartDriver);
 #endif
         }
@@ -149,14 +147,12 @@ namespace SystemMigrator.Service
             m_handlers.Add(new SystemInfoHandler(m_systemService));
             m_handlers.Add(new SystemSetupHandler(null));
             // One handler per request type, and both share the same analyze service.
-#if PENDING
             m_handlers.Add(new DiskAnalyzeHandler(m_systemService, m_analyzeService, MessageId.FileTypeRequest));
             m_handlers.Add(new DiskAnalyzeHandler(m_systemService, m_analyzeService, MessageId.MigrationFilterTypeRequest));
-#endif
             m_handlers.Add(new DiskBenchmarkHandler(m_benchmarkService, m_systemService));
-#if PENDING
             m_handlers.Add(new FileSystemTreeHandler());
             m_handlers.Add(new MigrationFilterHandler(m_systemService));
+#if PENDING
             m_handlers.Add(new PartitionHandler(m_systemService, m_diskPartService));
             m_handlers.Add(new MigrationHandler(m_migrationService, m_systemService, m_shadowCopyDriver));
             m_handlers.Add(new BootabilityHandler(m_systemService, m_diskPartService, m_bcdDriver, m_registryDriver));

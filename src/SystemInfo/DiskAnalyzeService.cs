@@ -231,6 +231,9 @@ namespace SystemMigrator.SystemInfo
                 if (storageToAnalyze != null)
                 {
                     m_analyzeTaskToken = new CancellationTokenSource();
+                    // Set before the task starts, which may finish before Task.Run returns.
+                    m_isTaskRunning = true;
+                    m_isTaskCompleted = false;
                     m_analyzeTask = Task.Run(() => DiskAnalyzeTask(storageToAnalyze))
                     .ContinueWith(delegate (Task task)
                     {
@@ -242,8 +245,6 @@ namespace SystemMigrator.SystemInfo
                         DiskAnalyzeFinished?.Invoke(this, DiskAnalyzeResults());
                     });
 
-                    m_isTaskRunning = true;
-                    m_isTaskCompleted = false;
                     logger.Info("Disk analyze task is running");
                 }
                 else
@@ -295,7 +296,7 @@ namespace SystemMigrator.SystemInfo
                                 AnalyzeDriveFilesExtended(partition.Letter);
                             }
                             // omit extended MBR containers, logical partitions will be analyzed separately
-                            else if (partition.Type == EPartitionType.MBR && ((PartitionMbr)partition).IsExtended() == true)
+                            else if (partition.Type == Partition.PartitionType.MBR && ((PartitionMbr)partition).IsExtended() == true)
                             {
                                 logger.Debug("Partition {0} is of MBR extended type and will be omitted (container only)", partition.Id);
                             }
