@@ -39,6 +39,10 @@ namespace SystemMigrator.Examples
             { MessageId.MigrationFilterTypeRequest, FileTypeStructureRequest.Descriptor },
             { MessageId.MigrationFilterTypeResponse, FileTypeStructure.Descriptor },
             { MessageId.MigrationFilterSystemPaths, MigrationFilterSystemPaths.Descriptor },
+            { MessageId.PartitionCreate, PartitionCreate.Descriptor },
+            { MessageId.PartitionRemove, PartitionRemove.Descriptor },
+            { MessageId.PartitionFormat, PartitionFormat.Descriptor },
+            { MessageId.PartitionCleanDisk, CleanDisk.Descriptor },
         };
 
         /// <summary>

@@ -4,7 +4,7 @@ using SystemMigrator.Message;
 using SystemMigrator.Utils.WinApi;
 using SystemMigrator.SystemInfo;
 using SystemMigrator.SystemSetup;
-using SystemMigrator.SystemSetup.DiskPartData;
+using static SystemMigrator.SystemSetup.DiskPartData;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -199,7 +199,7 @@ namespace SystemMigrator.Handlers
                 success = m_partitionService.InitializeType(request.DriveID, type);
             }
 
-            request.ErrorCode = success ? CleanDisk.Types.Error.Ok : CleanDisk.Types.Error.Error;
+            request.ErrorCode = success ? CleanDisk.Types.Error.Success : CleanDisk.Types.Error.Failed;
             logger.Info("Request processed (CleanDisk), status: {0}", request.ErrorCode.ToString());
 
             // Send response
@@ -239,7 +239,7 @@ namespace SystemMigrator.Handlers
             request.CreatedPartitionID = (uint)createdPartitionID;
             logger.Info("Created partition ID: {0}", request.CreatedPartitionID);
 
-            request.ErrorCode = success ? PartitionCreate.Types.Error.Ok : PartitionCreate.Types.Error.Error;
+            request.ErrorCode = success ? PartitionCreate.Types.Error.Success : PartitionCreate.Types.Error.Failed;
             logger.Info("Request processed (CreatePartition), status: {0}", request.ErrorCode.ToString());
 
             // Send response
@@ -259,7 +259,7 @@ namespace SystemMigrator.Handlers
             PrepareEnvironment();
             bool success = m_partitionService.DeletePartition(request.DriveID, request.PartitionID);
 
-            request.ErrorCode = success ? PartitionRemove.Types.Error.Ok : PartitionRemove.Types.Error.Error;
+            request.ErrorCode = success ? PartitionRemove.Types.Error.Success : PartitionRemove.Types.Error.Failed;
             logger.Info("Request processed (RemovePartition), status: {0}", request.ErrorCode.ToString());
 
             // Send response
@@ -307,7 +307,7 @@ namespace SystemMigrator.Handlers
 		        success = m_partitionService.FormatPartition(request.DriveID, partition.Id, filesystem, partition.Label, request.Quick);
 		    }            
 
-            request.ErrorCode = success ? PartitionFormat.Types.Error.Ok : PartitionFormat.Types.Error.Error;
+            request.ErrorCode = success ? PartitionFormat.Types.Error.Success : PartitionFormat.Types.Error.Failed;
             logger.Info("Request processed (FormatPartition), status: {0}", request.ErrorCode.ToString());
 
             // Send response

@@ -10,9 +10,7 @@ using SystemMigrator.Smart;
 using SystemMigrator.SystemBootability;
 #endif
 using SystemMigrator.SystemInfo;
-#if PENDING
 using SystemMigrator.SystemSetup;
-#endif
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -31,13 +29,17 @@ namespace SystemMigrator.Service
         private ISmartDataService m_smartService;
         private IDiskBenchmarkService m_benchmarkService;
         private IDiskAnalyzeService m_analyzeService;
-#if PENDING
 
+#if PENDING
         private IMigrationService m_migrationService;
+#endif
         private IPartitioningService m_diskPartService;
 
+#if PENDING
         private ShadowCopyDriver m_shadowCopyDriver;
+#endif
         private DiskPartDriver m_diskPartDriver;
+#if PENDING
         private BcdDriver m_bcdDriver;
         private RegistryMountTableDriver m_registryDriver;
 #endif
@@ -119,7 +121,9 @@ namespace SystemMigrator.Service
             m_migrationService = new MigrationService();
 
             m_shadowCopyDriver = new ShadowCopyDriver();
+#endif
             m_diskPartDriver = new DiskPartDriver(false, null);
+#if PENDING
             m_bcdDriver = new BcdDriver();
             m_registryDriver = new RegistryMountTableDriver();
 #endif
@@ -127,9 +131,7 @@ namespace SystemMigrator.Service
             m_benchmarkService = new DiskBenchmarkService();
             m_analyzeService = new DiskAnalyzeService();
 
-#if PENDING
             m_diskPartService = new DiskPartService(m_systemService, m_diskPartDriver);
-#endif
         }
         private void CreateHandlers(MessageDispatcher dispatcher)
         {
@@ -152,8 +154,8 @@ namespace SystemMigrator.Service
             m_handlers.Add(new DiskBenchmarkHandler(m_benchmarkService, m_systemService));
             m_handlers.Add(new FileSystemTreeHandler());
             m_handlers.Add(new MigrationFilterHandler(m_systemService));
-#if PENDING
             m_handlers.Add(new PartitionHandler(m_systemService, m_diskPartService));
+#if PENDING
             m_handlers.Add(new MigrationHandler(m_migrationService, m_systemService, m_shadowCopyDriver));
             m_handlers.Add(new BootabilityHandler(m_systemService, m_diskPartService, m_bcdDriver, m_registryDriver));
 #endif
