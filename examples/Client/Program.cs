@@ -43,6 +43,8 @@ namespace SystemMigrator.Examples
             { MessageId.PartitionRemove, PartitionRemove.Descriptor },
             { MessageId.PartitionFormat, PartitionFormat.Descriptor },
             { MessageId.PartitionCleanDisk, CleanDisk.Descriptor },
+            { MessageId.FileCopyRequest, FileCopyRequest.Descriptor },
+            { MessageId.FileCopyResponse, FileCopyReport.Descriptor },
         };
 
         /// <summary>

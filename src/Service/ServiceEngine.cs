@@ -2,9 +2,7 @@ using NLog;
 using SystemMigrator.Communication;
 using SystemMigrator.Handlers;
 using SystemMigrator.Message;
-#if PENDING
 using SystemMigrator.Migration;
-#endif
 using SystemMigrator.Smart;
 #if PENDING
 using SystemMigrator.SystemBootability;
@@ -30,14 +28,10 @@ namespace SystemMigrator.Service
         private IDiskBenchmarkService m_benchmarkService;
         private IDiskAnalyzeService m_analyzeService;
 
-#if PENDING
         private IMigrationService m_migrationService;
-#endif
         private IPartitioningService m_diskPartService;
 
-#if PENDING
         private ShadowCopyDriver m_shadowCopyDriver;
-#endif
         private DiskPartDriver m_diskPartDriver;
 #if PENDING
         private BcdDriver m_bcdDriver;
@@ -117,11 +111,9 @@ namespace SystemMigrator.Service
         {
             m_smartService = new SmartDataService();
             m_systemService = new SystemDataService();
-#if PENDING
             m_migrationService = new MigrationService();
 
             m_shadowCopyDriver = new ShadowCopyDriver();
-#endif
             m_diskPartDriver = new DiskPartDriver(false, null);
 #if PENDING
             m_bcdDriver = new BcdDriver();
@@ -155,8 +147,8 @@ namespace SystemMigrator.Service
             m_handlers.Add(new FileSystemTreeHandler());
             m_handlers.Add(new MigrationFilterHandler(m_systemService));
             m_handlers.Add(new PartitionHandler(m_systemService, m_diskPartService));
-#if PENDING
             m_handlers.Add(new MigrationHandler(m_migrationService, m_systemService, m_shadowCopyDriver));
+#if PENDING
             m_handlers.Add(new BootabilityHandler(m_systemService, m_diskPartService, m_bcdDriver, m_registryDriver));
 #endif
 

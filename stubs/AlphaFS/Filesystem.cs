@@ -313,9 +313,24 @@ namespace Alphaleonis.Win32.Filesystem
 
     public static class Path
     {
+        /// <summary>
+        /// Joins Windows paths with backslashes; a rooted part starts over.
+        /// </summary>
         public static string Combine(params string[] paths)
         {
-            return IO.Path.Combine(paths);
+            string result = string.Empty;
+            foreach (string path in paths)
+            {
+                if (path.StartsWith(@"\") || (path.Length >= 2 && path[1] == ':') || result.Length == 0)
+                {
+                    result = path;
+                }
+                else if (path.Length > 0)
+                {
+                    result = result.TrimEnd('\\') + @"\" + path;
+                }
+            }
+            return result;
         }
 
         /// <summary>

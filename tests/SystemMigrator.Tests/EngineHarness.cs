@@ -54,6 +54,13 @@ namespace SystemMigrator.Tests
     {
         public static readonly string RepoRoot = FindRepoRoot();
 
+        static EngineHarness()
+        {
+            // The service's user settings (Mono keeps them under XDG_DATA_HOME) stay in this run's
+            // temp folder, not in the user's home.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N")));
+        }
+
         private readonly ServiceEngine m_engine = new ServiceEngine();
 
         public CapturingPipeServer Server { get; } = new CapturingPipeServer();

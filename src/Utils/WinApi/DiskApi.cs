@@ -132,6 +132,15 @@ namespace SystemMigrator.Utils.WinApi
         [DllImport("kernel32.dll", SetLastError = true)]
         public static extern bool WriteFile(SafeFileHandle hFile, IntPtr lpBuffer, uint nNumberOfBytesToWrite, out uint lpNumberOfBytesWritten, IntPtr lpOverlapped);
 
+        /// <summary>
+        /// Mounts a volume (\\?\Volume{...}\) at an empty folder; both paths end with a backslash.
+        /// </summary>
+        [DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "SetVolumeMountPointW")]
+        public static extern bool SetVolumeMountPoint(string lpszVolumeMountPoint, string lpszVolumeName);
+
+        [DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "DeleteVolumeMountPointW")]
+        public static extern bool DeleteVolumeMountPoint(string lpszVolumeMountPoint);
+
         [DllImport("kernel32.dll", SetLastError = true)]
         public static extern bool DeviceIoControl(SafeFileHandle hDevice, uint dwIoControlCode, IntPtr lpInBuffer, uint nInBufferSize,
             IntPtr lpOutBuffer, uint nOutBufferSize, out uint lpBytesReturned, IntPtr lpOverlapped);
