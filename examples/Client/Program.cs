@@ -45,6 +45,7 @@ namespace SystemMigrator.Examples
             { MessageId.PartitionCleanDisk, CleanDisk.Descriptor },
             { MessageId.FileCopyRequest, FileCopyRequest.Descriptor },
             { MessageId.FileCopyResponse, FileCopyReport.Descriptor },
+            { MessageId.MigrationBootability, MigrationBootability.Descriptor },
         };
 
         /// <summary>

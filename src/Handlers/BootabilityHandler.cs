@@ -100,7 +100,7 @@ namespace SystemMigrator.Handlers
             }
 
             // Only MBR disks use an active flag; on GPT disks this step is skipped.
-            if (disk[request.DriveID].PartitionFormatStyle == VDS_PARTITION_STYLE.VDS_PST_MBR)
+            if (disk[request.DriveID].PartitionFormatStyle == Disk.PartitionStyle.MBR)
             {
                 logger.Info("Marking boot partition as active");
 
@@ -370,7 +370,7 @@ namespace SystemMigrator.Handlers
         /// </summary>
         private Boolean GenerateBcdStore(Partition bootPartition, Boolean isUEFI, uint systemDriveId, out Boolean mountSystemVolume)
         {
-            var type = isUEFI ? BcdFirmwareType.FIRMWARE_EFI : BcdFirmwareType.FIRMWARE_PC;
+            var type = isUEFI ? BcdFirmwareType.UEFI : BcdFirmwareType.BIOS;
             mountSystemVolume = false;
 
             var success = m_bcdDriver.GenerateDefaultBcdStore(bootPartition.Letter[0], type);

@@ -4,9 +4,7 @@ using SystemMigrator.Handlers;
 using SystemMigrator.Message;
 using SystemMigrator.Migration;
 using SystemMigrator.Smart;
-#if PENDING
 using SystemMigrator.SystemBootability;
-#endif
 using SystemMigrator.SystemInfo;
 using SystemMigrator.SystemSetup;
 using System;
@@ -33,10 +31,8 @@ namespace SystemMigrator.Service
 
         private ShadowCopyDriver m_shadowCopyDriver;
         private DiskPartDriver m_diskPartDriver;
-#if PENDING
         private BcdDriver m_bcdDriver;
         private RegistryMountTableDriver m_registryDriver;
-#endif
 
         private List<IMessageHandler> m_handlers;
         private Thread m_handlerThread = null;
@@ -94,9 +90,7 @@ namespace SystemMigrator.Service
             {
                 if (m_analyzeService is IDisposable) ((IDisposable)m_analyzeService).Dispose();
                 if (m_systemService is IDisposable) ((IDisposable)m_systemService).Dispose();
-#if PENDING
                 if (m_registryDriver != null) m_registryDriver.Dispose();
-#endif
                 if (m_handlers != null)
                     foreach (var handler in m_handlers)
                     {
@@ -115,10 +109,8 @@ namespace SystemMigrator.Service
 
             m_shadowCopyDriver = new ShadowCopyDriver();
             m_diskPartDriver = new DiskPartDriver(false, null);
-#if PENDING
             m_bcdDriver = new BcdDriver();
             m_registryDriver = new RegistryMountTableDriver();
-#endif
 
             m_benchmarkService = new DiskBenchmarkService();
             m_analyzeService = new DiskAnalyzeService();
@@ -148,9 +140,7 @@ namespace SystemMigrator.Service
             m_handlers.Add(new MigrationFilterHandler(m_systemService));
             m_handlers.Add(new PartitionHandler(m_systemService, m_diskPartService));
             m_handlers.Add(new MigrationHandler(m_migrationService, m_systemService, m_shadowCopyDriver));
-#if PENDING
             m_handlers.Add(new BootabilityHandler(m_systemService, m_diskPartService, m_bcdDriver, m_registryDriver));
-#endif
 
             // register handlers
             foreach (var handler in m_handlers)

@@ -211,6 +211,49 @@ namespace System.Management
     {
     }
 
+    public class ObjectGetOptions
+    {
+    }
+
+    public enum ImpersonationLevel
+    {
+        Default,
+        Anonymous,
+        Identify,
+        Impersonate,
+        Delegate,
+    }
+
+    public class ConnectionOptions
+    {
+        public ImpersonationLevel Impersonation { get; set; }
+
+        public bool EnablePrivileges { get; set; }
+    }
+
+    public class ManagementScope
+    {
+        public ManagementScope(string path)
+        {
+            Path = path;
+        }
+
+        internal string Path { get; private set; }
+    }
+
+    /// <summary>
+    /// A class of a namespace, whose static methods would be invoked on it.
+    /// </summary>
+    public class ManagementClass : ManagementObject
+    {
+        public ManagementClass(string scope, string path, ObjectGetOptions options) : base(new PropertyData[0], path)
+        {
+            Scope = new ManagementScope(scope);
+        }
+
+        public ManagementScope Scope { get; private set; }
+    }
+
     /// <summary>
     /// The repository holds instances only: it serves no methods, and invoking one fails as WMI
     /// fails for a method the provider does not implement.

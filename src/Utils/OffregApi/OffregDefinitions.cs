@@ -60,4 +60,23 @@ namespace SystemMigrator.Utils.OffregApi
         UNPROTECTED_DACL_SECURITY_INFORMATION = (0x20000000),
         UNPROTECTED_SACL_SECURITY_INFORMATION = (0x10000000),
     }
+
+    /// <summary>
+    /// Registry value types, as stored with each value.
+    /// </summary>
+    public enum RegValueType : uint
+    {
+        REG_NONE = 0,
+        REG_SZ = 1,
+        REG_EXPAND_SZ = 2,
+        REG_BINARY = 3,
+        REG_DWORD = 4,
+        REG_DWORD_BIG_ENDIAN = 5,
+        REG_LINK = 6,
+        REG_MULTI_SZ = 7,
+        REG_RESOURCE_LIST = 8,
+        REG_FULL_RESOURCE_DESCRIPTOR = 9,
+        REG_RESOURCE_REQUIREMENTS_LIST = 10,
+        REG_QWORD = 11,
+    }
 }
