@@ -27,10 +27,13 @@ namespace SystemMigrator.Tests
             using (var harness = new EngineHarness())
             {
                 byte[] bytes = EngineHarness.Frame(MessageId.SystemTrimCommand, new SystemTrimCommand { Enabled = true });
+                // The header arrives in two pieces, the payload's last byte on its own.
+                int middle = bytes.Length - 6;
                 harness.Dispatcher.OnDataReceived(bytes.Take(5).ToArray(), 5);
-                harness.Dispatcher.OnDataReceived(bytes.Skip(5).Take(9).ToArray(), 9);
-                Assert.Equal(0, harness.Server.Replies.Count);
-                byte[] rest = bytes.Skip(14).ToArray();
+                harness.Dispatcher.OnDataReceived(bytes.Skip(5).Take(middle).ToArray(), (uint)middle);
+                System.Threading.Thread.Sleep(200);
+                Assert.Empty(harness.Server.Replies);
+                byte[] rest = bytes.Skip(5 + middle).ToArray();
                 harness.Dispatcher.OnDataReceived(rest, (uint)rest.Length);
 
                 Assert.Equal(SystemTrimCommand.Types.Error.Busy, harness.Next(MessageId.SystemTrimCommand, SystemTrimCommand.Parser).ErrorCode);
