@@ -392,19 +392,21 @@ namespace StandIn
             return Path.Combine(Machine.Root, "drives", letter.ToString());
         }
 
+        /// <summary>
+        /// A relative link, made as the AlphaFS stand-in makes links, so a copy of the machine keeps it.
+        /// </summary>
         private static void CreateLink(string link, string target)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(link));
-            Uri from = new Uri(Path.GetDirectoryName(Path.GetFullPath(link)) + "/");
-            string relative = Uri.UnescapeDataString(from.MakeRelativeUri(new Uri(Path.GetFullPath(target))).ToString());
-            if (Symlink(relative, link) != 0)
+            try
             {
-                throw new InvalidOperationException("Unable to link " + link);
+                Alphaleonis.Win32.Filesystem.Directory.CreateSymbolicLink(link, target, Alphaleonis.Win32.Filesystem.PathFormat.FullPath);
+            }
+            catch (IOException ex)
+            {
+                throw new InvalidOperationException("Unable to link " + link + ": " + ex.Message);
             }
         }
-
-        [System.Runtime.InteropServices.DllImport("libc", EntryPoint = "symlink")]
-        private static extern int Symlink(string target, string link);
 
         private static List<string> AccessPaths(XElement partition)
         {
