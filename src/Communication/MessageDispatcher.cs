@@ -266,10 +266,18 @@ namespace SystemMigrator.Communication
                                     m_message.Id = (MessageId)LittleEndianBitConverter.BytesToUint(headerBytes);
 
                                     // allocate buffer to have enough space to receive the entire message
-                                    m_message.Payload = new byte[m_message.Length];
-                                    m_receiveState = ReceiveState.Payload;
+                                    try
+                                    {
+                                        m_message.Payload = new byte[m_message.Length];
+                                        m_receiveState = ReceiveState.Payload;
 
-                                    logger.Debug("New message received [{0}]", m_message.Id.ToString());
+                                        logger.Debug("New message received [{0}]", m_message.Id.ToString());
+                                    }
+                                    catch (Exception ex) when (ex is OutOfMemoryException || ex is OverflowException)
+                                    {
+                                        // a length that cannot be held is a corrupt header: skip it
+                                        logger.Error("Message length {0} cannot be received, trying to restore synchronization...", m_message.Length);
+                                    }
                                 }
                                 else
                                 {

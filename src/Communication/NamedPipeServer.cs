@@ -108,7 +108,7 @@ namespace SystemMigrator.Communication
                     while (bytesRemaining != 0)
                     {
                         int bytesToWrite = (bytesRemaining > PipeBufferSize) ? PipeBufferSize : bytesRemaining;
-                        m_namedPipeStream.WriteAsync(data, offset, bytesToWrite);
+                        m_namedPipeStream.Write(data, offset, bytesToWrite);
 
                         totalBytes += bytesToWrite;
                         offset += bytesToWrite;

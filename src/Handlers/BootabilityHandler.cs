@@ -54,7 +54,7 @@ namespace SystemMigrator.Handlers
             );
 
             // The watcher stays stopped and sleep is blocked until OnBootabilityTaskFinished
-            // restores both, on success and failure alike.
+            // restores both, on success and failure alike, on this same thread.
             m_systemService.StopSystemWatcher();
             SystemApi.SetThreadExecutionState
             (
@@ -321,14 +321,16 @@ namespace SystemMigrator.Handlers
             m_systemService.StartSystemWatcher();
             SystemApi.SetThreadExecutionState(SystemApi.EXECUTION_STATE.ES_CONTINUOUS);
 
-            // Cleared before the response is sent so a client reacting to the result can start a
-            // new run at once.
+            // The response carries the IDs read from the settings here. Settings and flag are
+            // cleared before it is sent, so a client reacting to the result can start a new run at
+            // once, and that run's settings are not wiped by this one.
+            var responseDiskId = BootabilitySettngs.Default.DestinationDiskId;
+            var responseBootPartitionId = BootabilitySettngs.Default.BootPartitionId;
+            var responseSystemPartitionId = BootabilitySettngs.Default.SystemPartitionId;
+            ClearBootabilitySettings();
             m_isBootabilityTaskRunning = false;
 
-            SendBootabilityResponse(error, BootabilitySettngs.Default.DestinationDiskId, BootabilitySettngs.Default.BootPartitionId, BootabilitySettngs.Default.SystemPartitionId);
-            // Settings are cleared only after the response, which reads the disk and partition IDs
-            // from them.
-            ClearBootabilitySettings();
+            SendBootabilityResponse(error, responseDiskId, responseBootPartitionId, responseSystemPartitionId);
         }
 
         /// <summary>
@@ -638,13 +640,12 @@ namespace SystemMigrator.Handlers
                         SendBootabilityResponse(MigrationBootability.Types.Error.Busy, request.DriveID, request.BootPartitionID, request.SystemPartitionID);
 
                         // The continuation runs whether the task succeeds or throws, so cleanup,
-                        // watcher restart and the final response always happen. The running flag
-                        // is set after scheduling; a very fast task could finish first, and its
-                        // reset would then be overwritten with true.
-                        m_bootabilityTask = Task.Run(() => { return DiskBootabilityTask(request); })
-                            .ContinueWith(task => { OnBootabilityTaskFinished(task); });
-
+                        // watcher restart and the final response always happen, on the worker's
+                        // thread, which set the execution state it resets. The running flag is
+                        // set before scheduling, as a very fast task could finish first.
                         m_isBootabilityTaskRunning = true;
+                        m_bootabilityTask = Task.Run(() => { return DiskBootabilityTask(request); })
+                            .ContinueWith(task => { OnBootabilityTaskFinished(task); }, TaskContinuationOptions.ExecuteSynchronously);
                     }
                 }
                 else

@@ -237,6 +237,8 @@ namespace SystemMigrator.Handlers
                 }
                 else // error while processing file types
                 {
+                    // no analysis runs, so no report is available for this drive
+                    m_analyzedDisk = null;
                     error = FileTypeStructure.Types.Error.ConfigError;
                 }
                 
@@ -303,18 +305,26 @@ namespace SystemMigrator.Handlers
 
         private void GenerateAnalyzeReport(object sender, ElapsedEventArgs e)
         {
-            if (!m_analyzeService.IsDiskAnalyzeInProgress())
-                m_reportGenerationTimer.Stop();
+            // The finish handler and a timer tick may come at once: one sends, and once the timer
+            // is stopped nothing more is sent.
+            lock (m_reportLock)
+            {
+                if (!m_reportGenerationTimer.Enabled)
+                    return;
 
-            FileTypeStructure.Types.Error error;
-            if (!m_analyzeService.IsDiskAnalyzeInProgress() && !m_analyzeService.HasDiskAnalyzeCompleted()) // analysis stopped by user
-                error = FileTypeStructure.Types.Error.Interrupted;
-            else if (m_analyzeService.IsDiskAnalyzeInProgress()) // analysis still running
-                error = FileTypeStructure.Types.Error.Busy;
-            else
-                error = FileTypeStructure.Types.Error.Success;
+                if (!m_analyzeService.IsDiskAnalyzeInProgress())
+                    m_reportGenerationTimer.Stop();
 
-            SendDiskAnalyzeReport(error);
+                FileTypeStructure.Types.Error error;
+                if (!m_analyzeService.IsDiskAnalyzeInProgress() && !m_analyzeService.HasDiskAnalyzeCompleted()) // analysis stopped by user
+                    error = FileTypeStructure.Types.Error.Interrupted;
+                else if (m_analyzeService.IsDiskAnalyzeInProgress()) // analysis still running
+                    error = FileTypeStructure.Types.Error.Busy;
+                else
+                    error = FileTypeStructure.Types.Error.Success;
+
+                SendDiskAnalyzeReport(error);
+            }
         }
         
 
@@ -328,6 +338,7 @@ namespace SystemMigrator.Handlers
         private Partition m_analyzedPartition = null;
 
         private Timer m_reportGenerationTimer = null;
+        private object m_reportLock = new object();
 
         static Logger logger = LogManager.GetCurrentClassLogger();
 

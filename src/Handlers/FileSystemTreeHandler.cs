@@ -36,7 +36,12 @@ namespace SystemMigrator.Handlers
         {
             lock (m_fileListQueueLock)
             {
+                // The head is being estimated and its continuation removes it, so only the waiting
+                // entries are dropped.
+                FileList running = m_fileListQueue.Count > 0 ? m_fileListQueue.Peek() : null;
                 m_fileListQueue.Clear();
+                if (running != null)
+                    m_fileListQueue.Enqueue(running);
             }
         }
 

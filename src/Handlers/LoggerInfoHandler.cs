@@ -99,7 +99,7 @@ namespace SystemMigrator.Handlers
             try
             {
                 System.IO.FileInfo fileInfo = new System.IO.FileInfo(m_loggerBaseFilePath);
-                System.IO.File.Copy(m_loggerBaseFilePath, System.IO.Path.Combine(request.DestinationDirectory, fileInfo.Name));
+                System.IO.File.Copy(m_loggerBaseFilePath, System.IO.Path.Combine(request.DestinationDirectory, fileInfo.Name), true);
                 logFileBaseName = System.IO.Path.GetFileNameWithoutExtension(fileInfo.Name);
                 filesCopied++;
                 logger.Debug("Copied base log file: {0}", m_loggerBaseFilePath);
@@ -109,7 +109,7 @@ namespace SystemMigrator.Handlers
                     foreach(string logFile in System.IO.Directory.EnumerateFiles(m_loggerArchiveDirectory, "*.log", System.IO.SearchOption.TopDirectoryOnly))
                     {
                         System.IO.FileInfo fi = new System.IO.FileInfo(logFile);
-                        System.IO.File.Copy(fi.FullName, System.IO.Path.Combine(request.DestinationDirectory, fi.Name));
+                        System.IO.File.Copy(fi.FullName, System.IO.Path.Combine(request.DestinationDirectory, fi.Name), true);
                         filesCopied++;
                         logger.Debug("Copied archive log file: {0}", fi.FullName);
                     }

@@ -163,16 +163,17 @@ namespace SystemMigrator.Handlers
                             SendMigrationResponse(FileCopyReport.Types.Error.Busy);
 
                             m_migrationTaskToken = new CancellationTokenSource();
-                            // The continuation runs whether the task faults, is cancelled or
-                            // succeeds, so cleanup and the final report always happen. The token
-                            // passed to Task.Run lets a cancel issued before the task starts end
-                            // it as cancelled.
-                            m_migrationTask = Task.Run(() => MigratePartition(request, m_migrationTaskToken.Token), m_migrationTaskToken.Token)
-                                .ContinueWith((task) => OnMigrationTaskFinished(task));
-
-                            // The flag is set after the task is scheduled, and only reset in
-                            // OnMigrationTaskFinished or CancelMigration.
+                            // The flag is set before the task is scheduled, as a task that fails at
+                            // once may finish first, and only reset in OnMigrationTaskFinished or
+                            // CancelMigration.
                             m_isMigrationTaskRunning = true;
+                            // The continuation runs whether the task faults, is cancelled or
+                            // succeeds, so cleanup and the final report always happen. It runs on
+                            // the worker's thread, which set the execution state it resets. The
+                            // token passed to Task.Run lets a cancel issued before the task starts
+                            // end it as cancelled.
+                            m_migrationTask = Task.Run(() => MigratePartition(request, m_migrationTaskToken.Token), m_migrationTaskToken.Token)
+                                .ContinueWith((task) => OnMigrationTaskFinished(task), TaskContinuationOptions.ExecuteSynchronously);
                             break;
                         }
                     case MessageId.FileCopyRequestCancel:
@@ -528,7 +529,9 @@ namespace SystemMigrator.Handlers
 
         private void OnProgressReportTimeout(object sender, ElapsedEventArgs e)
         {
-            SendMigrationResponse(FileCopyReport.Types.Error.Busy);
+            // A tick queued before the timer was stopped sends nothing after the final report.
+            if (m_reportGenerationTimer.Enabled)
+                SendMigrationResponse(FileCopyReport.Types.Error.Busy);
         }
 
         private void SendMigrationResponse(FileCopyReport.Types.Error error)

@@ -86,18 +86,21 @@ namespace SystemMigrator.Handlers
                                 m_isTaskRunning = true;
 
 
-                                // The client gets the Busy reply now and the final result later
-                                // through OnPartitionRequestCompleted. If the job throws,
-                                // task.Result rethrows inside the continuation, so the completion
-                                // step never runs and m_isTaskRunning stays true.
-                                Task.Run(() => OnCleanDiskRequest(request)).ContinueWith(task => OnPartitionRequestCompleted(task.Result));
+                                // The client gets the Busy reply now, before the worker changes
+                                // the request, and the final result later through
+                                // OnPartitionRequestCompleted; a job that throws ends as Failed.
+                                // The completion runs on the worker's thread, which set the
+                                // execution state.
+                                SendResponse(message, request);
+                                Task.Run(() => OnCleanDiskRequest(request)).ContinueWith(task => OnPartitionRequestCompleted(task.IsFaulted ?
+                                    FailedResponse(task, MessageId.PartitionCleanDisk, new CleanDisk(request) { ErrorCode = CleanDisk.Types.Error.Failed }) : task.Result), TaskContinuationOptions.ExecuteSynchronously);
                             }
                             else
                             {
                                 logger.Error("Request {0} cannot be completed as driver is already in processing mode", message.Id.ToString());
                                 request.ErrorCode = CleanDisk.Types.Error.InvalidState;
+                                SendResponse(message, request);
                             }
-                            SendResponse(message, request);
                             break;
                         }
 
@@ -109,14 +112,16 @@ namespace SystemMigrator.Handlers
 						        logger.Info("Processing request: {0}", message.Id);
 						        request.ErrorCode = PartitionCreate.Types.Error.Busy;
 						        m_isTaskRunning = true;
-						        Task.Run(() => OnPartitionCreateRequest(request)).ContinueWith(task => OnPartitionRequestCompleted(task.Result));
+						        SendResponse(message, request);
+						        Task.Run(() => OnPartitionCreateRequest(request)).ContinueWith(task => OnPartitionRequestCompleted(task.IsFaulted ?
+						            FailedResponse(task, MessageId.PartitionCreate, new PartitionCreate(request) { ErrorCode = PartitionCreate.Types.Error.Failed }) : task.Result), TaskContinuationOptions.ExecuteSynchronously);
 						    }
                             else
                             {
                                 logger.Error("Request {0} cannot be completed as driver is already in processing mode", message.Id.ToString());
                                 request.ErrorCode = PartitionCreate.Types.Error.InvalidState;
+                                SendResponse(message, request);
                             }
-						    SendResponse(message, request);
 							break;                            
 						}
 
@@ -130,14 +135,16 @@ namespace SystemMigrator.Handlers
 					        request.ErrorCode = PartitionFormat.Types.Error.Busy;
 					        m_isTaskRunning = true;
 
-					        Task.Run(() => OnPartitionFormatRequest(request)).ContinueWith(task => OnPartitionRequestCompleted(task.Result));
+					        SendResponse(message, request);
+					        Task.Run(() => OnPartitionFormatRequest(request)).ContinueWith(task => OnPartitionRequestCompleted(task.IsFaulted ?
+					            FailedResponse(task, MessageId.PartitionFormat, new PartitionFormat(request) { ErrorCode = PartitionFormat.Types.Error.Failed }) : task.Result), TaskContinuationOptions.ExecuteSynchronously);
 					    }
 					    else
 					    {
 					        logger.Error("Request {0} cannot be completed as driver is already in processing mode", message.Id.ToString());
 					        request.ErrorCode = PartitionFormat.Types.Error.InvalidState;
+					        SendResponse(message, request);
 					    }
-					    SendResponse(message, request);
 					    break;
 					}
 					
@@ -150,14 +157,16 @@ namespace SystemMigrator.Handlers
 						        logger.Info("Processing request: {0}", message.Id);
 						        request.ErrorCode = PartitionRemove.Types.Error.Busy;
 						        m_isTaskRunning = true;
-						        Task.Run(() => OnPartitionRemoveRequest(request)).ContinueWith(task => OnPartitionRequestCompleted(task.Result));
+						        SendResponse(message, request);
+						        Task.Run(() => OnPartitionRemoveRequest(request)).ContinueWith(task => OnPartitionRequestCompleted(task.IsFaulted ?
+						            FailedResponse(task, MessageId.PartitionRemove, new PartitionRemove(request) { ErrorCode = PartitionRemove.Types.Error.Failed }) : task.Result), TaskContinuationOptions.ExecuteSynchronously);
 						    }
 						    else
 						    {
 						        logger.Error("Request {0} cannot be completed as driver is already in processing mode", message.Id.ToString());
 						        request.ErrorCode = PartitionRemove.Types.Error.InvalidState;
+						        SendResponse(message, request);
 						    }
-						    SendResponse(message, request);
 							break;                            
 						}
 
@@ -327,7 +336,8 @@ namespace SystemMigrator.Handlers
             {
                 // This undoes PrepareEnvironment. It restarts the system watcher and passes
                 // ES_CONTINUOUS alone, which clears the system-required flag so the machine may
-                // sleep again. It runs on every finished job, whether or not the job succeeded.
+                // sleep again. It runs on every finished job, whether or not the job succeeded,
+                // on the job's thread, as the execution state belongs to the thread that set it.
                 m_systemDataService.StartSystemWatcher();
                 SystemApi.SetThreadExecutionState(SystemApi.EXECUTION_STATE.ES_CONTINUOUS);
             }
@@ -340,6 +350,21 @@ namespace SystemMigrator.Handlers
             m_isTaskRunning = false;
             SendMessage(message);
             logger.Debug("Partition handler task finished");
+        }
+
+        /// <summary>
+        /// The final reply of a job that threw: its request with the error set to Failed.
+        /// </summary>
+        private Message.Message FailedResponse(Task task, MessageId id, IMessage response)
+        {
+            logger.Error(task.Exception.InnerException, "Partition request {0} failed", id);
+            Message.Message message = new Message.Message(id);
+            using (MemoryStream ms = new MemoryStream())
+            {
+                response.WriteTo(ms);
+                message.Payload = ms.ToArray();
+            }
+            return message;
         }
 
         private void PrepareEnvironment()

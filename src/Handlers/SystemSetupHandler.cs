@@ -58,14 +58,16 @@ namespace SystemMigrator.Handlers
 
                         request.ErrorCode = SystemTrimCommand.Types.Error.Busy;
                         m_isTaskRunning = true;
+                        // Busy goes out before the worker starts, which changes the request and may end at once.
+                        SendResponse(message, request);
                         Task.Run(() => OnTrimCommandRequest(request)).ContinueWith(task => m_isTaskRunning = false);
                     }
                     else
                     {
                         logger.Error("Request {0} cannot be completed as driver is already in processing mode", message.Id.ToString());
                         request.ErrorCode = SystemTrimCommand.Types.Error.InvalidState;
+                        SendResponse(message, request);
                     }
-                    SendResponse(message, request);
                 }
                 else
                 {

@@ -84,10 +84,11 @@ namespace SystemMigrator.Message
         public override int GetHashCode()
         {
             int hash = 0;
-            // Uses the same inputs as Equals: Id, Length and every payload byte in order.
+            // Uses the same inputs as Equals: Id, Length and every payload byte in order. A
+            // message without a payload hashes as one with an empty payload.
             hash = hash * 397 ^ Id.GetHashCode();
             hash = hash * 397 ^ Length.GetHashCode();
-            foreach (var b in m_payload)
+            foreach (var b in m_payload ?? new byte[0])
             {
                 hash = hash * 397 ^ b.GetHashCode();
             }
@@ -98,7 +99,7 @@ namespace SystemMigrator.Message
         {
             bool equals = false;
             var object2 = obj as Message;
-            if ((object2 != null) && (object2.Id == Id) && (object2.Length == Length) && Enumerable.SequenceEqual(object2.Payload, Payload))
+            if ((object2 != null) && (object2.Id == Id) && (object2.Length == Length) && Enumerable.SequenceEqual(object2.Payload ?? new byte[0], Payload ?? new byte[0]))
             {
                 equals = true;
             }

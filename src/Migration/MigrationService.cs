@@ -115,7 +115,8 @@ namespace SystemMigrator.Migration
                     IEnumerable<string> subEntries;
                     try
                     {
-                        subEntries = Directory.EnumerateFileSystemEntryInfos<string>(directory, "*", DirectoryEnumerationOptions.Folders);
+                        // Listed here in full, so a directory that cannot be read fails inside this try.
+                        subEntries = Directory.EnumerateFileSystemEntryInfos<string>(directory, "*", DirectoryEnumerationOptions.Folders).ToList();
                     }
 
                     catch (UnauthorizedAccessException e)
@@ -232,13 +233,21 @@ namespace SystemMigrator.Migration
                 task.DestinationPath = file.FullPath.Replace(task.SourceRoot, task.DestinationRoot);
 
                 // Symbolic links are recreated rather than followed. Their reported size counts
-                // toward bytes processed.
+                // toward bytes processed; a link that cannot be recreated is a faulted file.
                 if (file.IsSymbolicLink)
                 {
                     logger.Info("File is a symbolic link: {0}", file.FullPath);
-                    MigrationUtils.CopyFileReparsePoint(task, null);
-                    m_report.BytesProcessed += (ulong)file.FileSize;
-                    m_report.FilesProcessed++;
+                    try
+                    {
+                        MigrationUtils.CopyFileReparsePoint(task, null);
+                        m_report.BytesProcessed += (ulong)file.FileSize;
+                        m_report.FilesProcessed++;
+                    }
+                    catch (Exception e)
+                    {
+                        logger.Error(e, "Unable to create file symbolic link: {0}", task.SourcePath);
+                        SaveFaultedFile(task);
+                    }
                 }
                 else
                 {

@@ -33,7 +33,7 @@ namespace SystemMigrator.Migration
             DirectoryInfo destInfo = null;
 
             // DirectorySecurity is derived from NativeObjectSecurity as SACL is required
-            DirectorySecurity sourceSecurity = sourceInfo.GetAccessControl();
+            DirectorySecurity sourceSecurity = sourceInfo.GetAccessControl(AccessControlSections.All);
 
             // New object must be used to enforce correct SID mapping
             DirectorySecurity DestSecurity = new DirectorySecurity();
@@ -72,6 +72,8 @@ namespace SystemMigrator.Migration
                     Directory.ImportEncryptedDirectoryRaw(fs, task.DestinationPath);
                 }
                 destInfo = new DirectoryInfo(task.DestinationPath);
+                // The imported directory gets the source's descriptor, as a created one does.
+                destInfo.SetAccessControl(DestSecurity);
             }
 
             // Copy attributes, encryption & compression are applied
@@ -114,6 +116,9 @@ namespace SystemMigrator.Migration
                 sourceLinkPath = Directory.GetLinkTargetInfo(task.SourcePath).SubstituteName;
             }
 
+            // A relative target (no prefix, drive or leading backslash) stays relative to the link.
+            bool isRelativeTarget = !Regex.IsMatch(sourceLinkPath, @"^(\\|[a-zA-Z]:|Volume\{)");
+
             // Strip standard prefix
             if (sourceLinkPath.StartsWith(@"\??\"))
             {
@@ -150,9 +155,9 @@ namespace SystemMigrator.Migration
             // Re-create same EntryInfo type - Important when using Symlink to .\
             if (sourceInfo.EntryInfo.IsSymbolicLink)
             {
-                // The leading backslash makes the target relative to the root directory rather
-                // than tied to a drive letter, e.g. "\Users\Public".
-                string symbolicPath = $@"\{sourceLinkPath}";
+                // For an absolute target, the leading backslash makes it relative to the root
+                // directory rather than tied to a drive letter, e.g. "\Users\Public".
+                string symbolicPath = isRelativeTarget ? sourceLinkPath : $@"\{sourceLinkPath}";
                 Directory.CreateSymbolicLink(task.DestinationPath, symbolicPath, PathFormat.FullPath);
             }
             else
@@ -166,7 +171,7 @@ namespace SystemMigrator.Migration
             // Set DACL and SACL
 
             // DirectorySecurity is derived from NativeObjectSecurity as SACL is required
-            DirectorySecurity sourceSecurity = sourceInfo.GetAccessControl();
+            DirectorySecurity sourceSecurity = sourceInfo.GetAccessControl(AccessControlSections.All);
 
             // New object must be used to enforce correct SID mapping
             DirectorySecurity DestSecurity = new DirectorySecurity();
@@ -350,6 +355,9 @@ namespace SystemMigrator.Migration
                     sourceLinkPath = File.GetLinkTargetInfo(task.SourcePath).SubstituteName;
                 }
 
+                // A relative target stays relative to the link, as for folder links.
+                bool isRelativeTarget = !Regex.IsMatch(sourceLinkPath, @"^(\\|[a-zA-Z]:|Volume\{)");
+
                 // Strip standard prefix
                 if (sourceLinkPath.StartsWith(@"\??\"))
                 {
@@ -377,8 +385,8 @@ namespace SystemMigrator.Migration
                     }
                 }
 
-                // Define relative to root directory
-                string symbolicPath = $@"\{sourceLinkPath}";
+                // Define relative to root directory, unless the target was relative
+                string symbolicPath = isRelativeTarget ? sourceLinkPath : $@"\{sourceLinkPath}";
                 File.CreateSymbolicLink(task.DestinationPath, symbolicPath, PathFormat.FullPath);
 
                 // Set DACL and SACL

@@ -57,6 +57,7 @@ namespace SystemMigrator.Service
             // Blocks until the thread is running so that its dispatcher can be looked up when
             // handlers are registered.
             threadStarted.WaitOne();
+            threadStarted.Dispose();
 
             CreateServices();
             CreateHandlers(dispatcher);

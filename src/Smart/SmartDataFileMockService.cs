@@ -31,13 +31,15 @@ namespace SystemMigrator.Smart
             logger.Info("Creating SMART data service mock for disk {0} by using data from file {1}", diskInstanceName, mockFilePath);
 
             bool isError = false;
+            bool isAdded = false;
 
             try
             {
 
                 // Throws if the disk name is already present. That is caught below as a parse
-                // failure.
+                // failure, and the data loaded before is kept.
                 m_smartData.Add(diskInstanceName, new Dictionary<Int32, SmartAttribute>());
+                isAdded = true;
 
 
                 using (System.IO.StreamReader file = new System.IO.StreamReader(mockFilePath))
@@ -81,7 +83,7 @@ namespace SystemMigrator.Smart
             }
             finally
             {
-                if (isError)
+                if (isError && isAdded)
                 {
                     m_smartData.Remove(diskInstanceName);
                 }

@@ -135,9 +135,9 @@ namespace SystemMigrator.SystemBootability
             // do not allow use of this method if it impacts the system booted volume (C: on most cases) and protection flag is enabled [safety measure]
             string systemVolume = Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System));
 
-            // Only the first character of the system root is compared, and the comparison is case
-            // sensitive, so passing 'c' when the root is "C:\" is not blocked.
-            if ((m_systemStoreProtection) && (bootVolume == systemVolume[0]))
+            // Only the first character of the system root is compared, regardless of case, so 'c'
+            // is blocked as well as 'C' when the root is "C:\".
+            if ((m_systemStoreProtection) && (char.ToUpperInvariant(bootVolume) == char.ToUpperInvariant(systemVolume[0])))
             {
                 logger.Error("System store protection prevented further execution");
                 result = false;
@@ -221,9 +221,9 @@ namespace SystemMigrator.SystemBootability
 
             // do not allow use of this method if it impacts the system booted volume (C: on most cases) and protection flag is enabled [safety measure]
             string systemVolume = Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System));
-            // storePath is dereferenced here before the empty check below, so a null store path
-            // throws when protection is on.
-            if ((m_systemStoreProtection) && (storePath.StartsWith(systemVolume)))
+            // An empty store path means the running system's store, so it is refused like a path
+            // on the system volume in any case.
+            if ((m_systemStoreProtection) && (string.IsNullOrEmpty(storePath) || storePath.StartsWith(systemVolume, StringComparison.OrdinalIgnoreCase)))
             {
                 logger.Error("System store protection prevented further execution");
                 result = false;
@@ -232,8 +232,8 @@ namespace SystemMigrator.SystemBootability
             {
                 // build process arguments
                 string arguments = string.Format("/set {0} {1} {2}", QuoteArgument(id), QuoteArgument(property), QuoteArgument(value));
-                // With no store given, bcdedit works on the running system's store, which this
-                // protection check does not cover.
+                // With no store given, bcdedit works on the running system's store, which only
+                // an unprotected driver may change.
                 if (!string.IsNullOrEmpty(storePath))
                 {
                     // set custom store if given

@@ -104,8 +104,9 @@ namespace SystemMigrator.SystemBootability
                 }
                 catch (Exception e)
                 {
-                    // Exceptions are logged, not rethrown.
+                    // Exceptions are logged, not rethrown, and the table counts as not cleared.
                     logger.Error(e, "Exception received while performing mount table clear");
+                    toRet = false;
                 }
             }
             else
@@ -234,6 +235,7 @@ namespace SystemMigrator.SystemBootability
                     catch (Exception e)
                     {
                         logger.Error(e, "Unable to complete registry save operation");
+                        toRet = false;
                     }
                     finally
                     {

@@ -118,8 +118,7 @@ namespace SystemMigrator.SystemInfo
         }
 
         /// <summary>
-        /// Does not reset the last results. If the ids are cleared while results exist,
-        /// DiskAnalyzeResults fails on Max() of an empty list.
+        /// Also drops the last results, which belong to the cleared types.
         /// </summary>
         public bool ClearFileTypes()
         {
@@ -130,6 +129,7 @@ namespace SystemMigrator.SystemInfo
                 m_fileTypeIds.Clear();
                 m_extensionLookup.Clear();
                 m_fileTypePaths.Clear();
+                m_fileTypeSizeResult = null;
             }
             else
             {
@@ -309,6 +309,8 @@ namespace SystemMigrator.SystemInfo
                         }
                     }
                 }
+                // A walk ended by StopAnalyze is not complete.
+                m_analyzeTaskToken.Token.ThrowIfCancellationRequested();
                 m_isTaskCompleted = true;
             }
             catch (OperationCanceledException)
@@ -354,13 +356,13 @@ namespace SystemMigrator.SystemInfo
                 {
                     if (path.StartsWith(drive) == false)
                     {
-                        // Throws ArgumentException if the same full path is registered under both
-                        // forms, which aborts the whole analyze.
-                        typePaths.Add(drive + path, entry.Key);
+                        // The same full path registered twice, in another case or in both forms,
+                        // keeps the type registered last.
+                        typePaths[drive + path] = entry.Key;
                     }
                     else
                     {
-                        typePaths.Add(path, entry.Key);
+                        typePaths[path] = entry.Key;
                     }
                 }
             }

@@ -61,6 +61,9 @@ namespace SystemMigrator.SystemInfo
                 logger.Info("Starting disk {0} benchmark", disk.Id);
                 m_result = new DiskBenchmarkResult();
                 m_result.DiskId = disk.Id;
+                // Set before the task is scheduled, as the worker can finish before Task.Run
+                // returns.
+                m_isTaskRunning = true;
                 // The continuation runs whether the benchmark succeeded or threw, so the flag is
                 // always cleared and the finished event always fires.
                 m_benchmarkTask = Task.Run(() => DiskBenchmarkTask(disk, fileSizeInBytes, chunkSizeInBytes))
@@ -69,9 +72,6 @@ namespace SystemMigrator.SystemInfo
                         m_isTaskRunning = false;
                         DiskBenchmarkFinished?.Invoke(this, new DiskBenchmarkResult(m_result));
                     });
-                // Set after the task is scheduled, so the worker can finish before this line and
-                // leave the flag true with no task running.
-                m_isTaskRunning = true;
             }
             else
             {
@@ -99,8 +99,9 @@ namespace SystemMigrator.SystemInfo
         {
             m_result.Status = DiskBenchmarkResult.StatusCode.Running;
 
-            // Raising the thread priority reduces scheduling noise in the timed calls; the thread
-            // goes back to the pool afterwards with this priority still set.
+            // Raising the thread priority reduces scheduling noise in the timed calls; the pool
+            // thread gets its priority back when the benchmark ends.
+            ThreadPriority priority = Thread.CurrentThread.Priority;
             Thread.CurrentThread.Priority = ThreadPriority.Highest;
 
             IntPtr rawWriteBuffer = IntPtr.Zero;
@@ -193,6 +194,7 @@ namespace SystemMigrator.SystemInfo
                 {
                     Marshal.FreeHGlobal(rawWriteBuffer);
                 }
+                Thread.CurrentThread.Priority = priority;
             }
 
             return Task.CompletedTask;
@@ -254,16 +256,15 @@ namespace SystemMigrator.SystemInfo
             Stopwatch timer = new Stopwatch();
             double speedMBPerSecond;
 
-            // Any remainder smaller than one chunk is never transferred, yet the full file size is
-            // divided by the elapsed time. For example, a 1000-byte file with 300-byte chunks
-            // reads 900 bytes but reports 1000.
+            // Any remainder smaller than one chunk is never transferred, so only the whole chunks
+            // count. For example, a 1000-byte file with 300-byte chunks reads and reports 900.
             int chunks = (int)(fileSizeInBytes / chunkSizeInBytes);
 
             for (int i = 0; i < chunks; ++i)
             {
                 uint bytesRead = 0;
                 // Only the I/O calls are timed; the Stopwatch accumulates over Start/Stop pairs.
-                // If there are zero chunks, the elapsed time is 0 and the result is infinity.
+                // If there are zero chunks, nothing is timed and the result is 0.
                 timer.Start();
                 bool bRet = DiskApi.ReadFile(fileHandle, readBuffer, chunkSizeInBytes, out bytesRead, IntPtr.Zero);
                 timer.Stop();
@@ -275,7 +276,7 @@ namespace SystemMigrator.SystemInfo
             }
             // The result is bytes per second despite the variable name; it is divided by 1024*1024
             // only for the log message.
-            speedMBPerSecond = fileSizeInBytes / timer.Elapsed.TotalSeconds;
+            speedMBPerSecond = chunks == 0 ? 0 : (double)chunks * chunkSizeInBytes / timer.Elapsed.TotalSeconds;
 
             logger.Debug("Elapsed: {0}", timer.Elapsed.TotalSeconds);
             logger.Info("Read test complete: {0} MB/s", speedMBPerSecond / (1024 * 1024));
@@ -303,7 +304,7 @@ namespace SystemMigrator.SystemInfo
                     throw new Win32Exception(Marshal.GetLastWin32Error());
                 }
             }
-            speedMBPerSecond = fileSizeInBytes / timer.Elapsed.TotalSeconds;
+            speedMBPerSecond = chunks == 0 ? 0 : (double)chunks * chunkSizeInBytes / timer.Elapsed.TotalSeconds;
 
             logger.Debug("Elapsed: {0}", timer.Elapsed.TotalSeconds);
             logger.Info("Write test complete: {0} MB/s", speedMBPerSecond / (1024 * 1024));

@@ -123,11 +123,10 @@ namespace SystemMigrator.SystemInfo
 
 
         /// <summary>
-        /// Declared virtual with "new" semantics over object.ToString, so string interpolation and
-        /// NLog calls on a Partition reference use object.ToString unless the runtime type
-        /// overrides; the derived classes do override.
+        /// Overrides object.ToString, so string interpolation and NLog calls on a partition give
+        /// these details; the derived classes override it again.
         /// </summary>
-        public virtual String ToString()
+        public override String ToString()
         {
             var str = new StringBuilder();
             str.AppendFormat("\t\tId: {0}\n", Id);

@@ -67,7 +67,7 @@ namespace SystemMigrator.SystemSetup
              * <summary>EFI partition</summary>
              * <notes>Type has to be explicitly set when creating partition in MBR style</notes>
              */
-            EFI = 254
+            EFI = 239
         }
 
         /**

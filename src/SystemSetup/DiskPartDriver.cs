@@ -244,7 +244,7 @@ namespace SystemMigrator.SystemSetup
                 diskPartProcess.StandardInput.WriteLine("select partition {0}", partitionId);
                 // Quotes, CR and LF are stripped from the path, so a path cannot end the command
                 // line or inject another diskpart command.
-                diskPartProcess.StandardInput.WriteLine("assign mount={0}", SanitizeArgument(path));
+                diskPartProcess.StandardInput.WriteLine("assign mount=\"{0}\"", SanitizeArgument(path));
                 diskPartProcess.StandardInput.WriteLine("exit");
                 ret = (EndSession(diskPartProcess) == 0);
                 ret &= AssertOutput();
@@ -303,7 +303,7 @@ namespace SystemMigrator.SystemSetup
                 diskPartProcess.StandardInput.WriteLine("select disk {0}", diskId);
                 diskPartProcess.StandardInput.WriteLine("select partition {0}", partitionId);
                 // The path is not quoted here, so a path with spaces may be split by diskpart.
-                diskPartProcess.StandardInput.WriteLine("remove mount={0}", SanitizeArgument(path));
+                diskPartProcess.StandardInput.WriteLine("remove mount=\"{0}\"", SanitizeArgument(path));
                 diskPartProcess.StandardInput.WriteLine("exit");
                 ret = (EndSession(diskPartProcess) == 0);
                 ret &= AssertOutput();

@@ -68,9 +68,9 @@ namespace SystemMigrator.SystemSetup
                        disk[diskId].PartitionTable[partitionId].IsBootable == true)
                     {
                         logger.Warn("EFI boot partition mount request");
-                        // Passes when any drive has this letter as its first name character; which
-                        // volume owns the letter is not checked.
-                        status = (from d in DriveInfo.GetDrives() select d.Name[0]).ToList().Contains(letter);
+                        // Passes when any drive has this letter, in either case, as its first name
+                        // character; which volume owns the letter is not checked.
+                        status = (from d in DriveInfo.GetDrives() select d.Name[0]).ToList().Contains(char.ToUpperInvariant(letter));
                     }
                     else
                     {
@@ -114,7 +114,7 @@ namespace SystemMigrator.SystemSetup
                        disk[diskId].PartitionTable[partitionId].IsBootable == true)
                     {
                         logger.Warn("EFI boot partition unmount request");
-                        status = !(from d in DriveInfo.GetDrives() select d.Name[0]).ToList().Contains(letter);
+                        status = !(from d in DriveInfo.GetDrives() select d.Name[0]).ToList().Contains(char.ToUpperInvariant(letter));
                     }
                     else
                     {

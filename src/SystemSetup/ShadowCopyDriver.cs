@@ -45,6 +45,7 @@ namespace SystemMigrator.SystemSetup
         {
             bool status = false;
             IVssBackupComponents backupComponents = null;
+            bool snapshotTaken = false;
 
             logger.Info("Create snapshot of {0} exposed by {1}", sourceVolume, snapshotMountPath);
             // Cleared first, so after a failed create the last-snapshot getters never report an
@@ -77,6 +78,7 @@ namespace SystemMigrator.SystemSetup
 
                 // Perform actual snapshot for requested volumes
                 backupComponents.DoSnapshotSet();
+                snapshotTaken = true;
                 logger.Info("Snapshot created");
 
                 VssSnapshotProperties snapshotProperties = backupComponents.GetSnapshotProperties(m_lastSnapshotId);
@@ -95,8 +97,8 @@ namespace SystemMigrator.SystemSetup
                         snapshotMountPath = snapshotMountPath.Remove(snapshotMountPath.Length - 1);
                     }
 
-                    // Exposure failure leaves the created snapshot in place, but the method still
-                    // returns false and the ID is cleared.
+                    // On an exposure failure the created snapshot is deleted, the method returns
+                    // false and the ID and volume are cleared.
                     string exposedPath = backupComponents.ExposeSnapshot(m_lastSnapshotId, null, VssVolumeSnapshotAttributes.ExposedLocally, snapshotMountPath);
                     logger.Info("Snapshot is now exposed to {0}", exposedPath);
                 }
@@ -107,9 +109,13 @@ namespace SystemMigrator.SystemSetup
             {
                 logger.Error("Snapshot creation procedure was interrupted: {0}", ex.Message);
 
-                // The volume is not cleared here and may hold the device path of a snapshot whose
-                // ID was lost.
+                // A snapshot already taken is deleted, so none is left without its ID.
+                if (snapshotTaken)
+                {
+                    DeleteSnapshot(m_lastSnapshotId);
+                }
                 m_lastSnapshotId = Guid.Empty;
+                m_lastSnapshotVolume = string.Empty;
 
                 try
                 {

@@ -208,10 +208,9 @@ namespace SystemMigrator.Utils
             if (instance != null)
             {
                 // Write in the standard error
+                // The stream is emptied first, so no bytes of an earlier, longer text remain.
+                instance.m_standardErrorStream.SetLength(0);
                 StreamWriter sw = new StreamWriter(instance.m_standardErrorStream);
-                // Writes again from the stream's current position. A string shorter than what is
-                // already there leaves the old tail bytes in place, because the stream length is
-                // not cut down.
                 sw.Write(setupStandardError);
                 sw.Flush();
 
@@ -236,9 +235,10 @@ namespace SystemMigrator.Utils
             if (instance != null)
             {
                 // Write in the standard output
+                // As with standard error, the stream is emptied first, and the position goes back
+                // to 0 so the reader sees the new text.
+                instance.m_standardOutputStream.SetLength(0);
                 StreamWriter sw = new StreamWriter(instance.m_standardOutputStream);
-                // As with standard error, old bytes past the new text remain, and the position
-                // goes back to 0 so the reader sees the new text.
                 sw.Write(setupStandardOutput);
                 sw.Flush();
 

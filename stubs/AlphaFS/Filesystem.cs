@@ -242,7 +242,7 @@ namespace Alphaleonis.Win32.Filesystem
             set { File.SetAttributes(m_path, value | FileAttributes.Directory); }
         }
 
-        public DirectorySecurity GetAccessControl()
+        public DirectorySecurity GetAccessControl(AccessControlSections includeSections)
         {
             return new DirectorySecurity();
         }

@@ -239,6 +239,8 @@ namespace System.Management
         }
 
         internal string Path { get; private set; }
+
+        public ConnectionOptions Options { get; set; }
     }
 
     /// <summary>

@@ -14,6 +14,8 @@ namespace SystemMigrator.Tests
             object value;
             Assert.True(RegistryKeyHelper.TryConvertValueDataToObject(RegValueType.REG_SZ, new byte[] { 0x41, 0, 0x42, 0, 0, 0, 0x43, 0 }, out value));
             Assert.Equal("AB", value);
+            Assert.True(RegistryKeyHelper.TryConvertValueDataToObject(RegValueType.REG_SZ, new byte[] { 0x41, 0, 0x42, 0 }, out value));
+            Assert.Equal("AB", value);
             Assert.True(RegistryKeyHelper.TryConvertValueDataToObject(RegValueType.REG_MULTI_SZ, new byte[] { 0x41, 0, 0, 0, 0x42, 0, 0, 0, 0, 0 }, out value));
             Assert.Equal(new[] { "A", "B" }, value);
             Assert.True(RegistryKeyHelper.TryConvertValueDataToObject(RegValueType.REG_DWORD_BIG_ENDIAN, new byte[] { 0, 0, 1, 0 }, out value));
@@ -25,6 +27,7 @@ namespace SystemMigrator.Tests
             Assert.False(RegistryKeyHelper.TryConvertValueDataToObject(RegValueType.REG_SZ, odd, out value));
             Assert.Same(odd, value);
             Assert.False(RegistryKeyHelper.TryConvertValueDataToObject(RegValueType.REG_MULTI_SZ, new byte[] { 0x41, 0, 0x42, 0 }, out value));
+            Assert.False(RegistryKeyHelper.TryConvertValueDataToObject(RegValueType.REG_MULTI_SZ, new byte[] { 0x41, 0 }, out value));
             Assert.False(RegistryKeyHelper.TryConvertValueDataToObject(RegValueType.REG_DWORD, new byte[] { 1, 0 }, out value));
         }
 

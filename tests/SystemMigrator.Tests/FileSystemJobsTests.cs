@@ -52,6 +52,30 @@ namespace SystemMigrator.Tests
         }
 
         [Fact]
+        public void OnePathInTwoCasesIsAnalyzedAndAFailedSetupOfTheOtherHandlerLeavesReportsWorking()
+        {
+            using (var harness = new EngineHarness())
+            {
+                var request = Analyze(3);
+                request.Types_.Add(new FileTypeStructureRequest.Types.FileType { TypeId = 3, Paths = @"users\ALICE\pictures" });
+                harness.Send(MessageId.FileTypeRequest, request);
+                var report = Final(harness, MessageId.FileTypeResponse);
+                Assert.Equal(FileTypeStructure.Types.Error.Success, report.ErrorCode);
+                Assert.True(report.Finished);
+
+                // One extension for two types is a setup error; the types now go up to 5.
+                var clash = new FileTypeStructureRequest { DriveId = 0, PartitionId = 3, Action = FileTypeStructureRequest.Types.Action.Start };
+                clash.Types_.Add(new FileTypeStructureRequest.Types.FileType { TypeId = 1, Extensions = ".txt" });
+                clash.Types_.Add(new FileTypeStructureRequest.Types.FileType { TypeId = 5, Extensions = ".txt" });
+                harness.Send(MessageId.MigrationFilterTypeRequest, clash);
+                Assert.Equal(FileTypeStructure.Types.Error.ConfigError, harness.Next(MessageId.MigrationFilterTypeResponse, FileTypeStructure.Parser).ErrorCode);
+
+                harness.Send(MessageId.FileTypeRequest, new FileTypeStructureRequest { DriveId = 0, Action = FileTypeStructureRequest.Types.Action.Report });
+                Assert.Equal(FileTypeStructure.Types.Error.Success, harness.Next(MessageId.FileTypeResponse, FileTypeStructure.Parser).ErrorCode);
+            }
+        }
+
+        [Fact]
         public void StopInterruptsARunningAnalysis()
         {
             using (var harness = new EngineHarness())

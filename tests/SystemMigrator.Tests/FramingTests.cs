@@ -42,6 +42,26 @@ namespace SystemMigrator.Tests
         }
 
         [Fact]
+        public void AHeaderWithALengthThatCannotBeHeldIsSkipped()
+        {
+            using (var harness = new EngineHarness())
+            {
+                var bogus = new Message.Message(MessageId.Version) { Length = 0xFFFFFFF0u };
+                byte[] bytes = bogus.GenerateHeader().Concat(EngineHarness.Frame(MessageId.Version, null)).ToArray();
+                harness.Dispatcher.OnDataReceived(bytes, (uint)bytes.Length);
+
+                Assert.Equal(MessageId.Version, harness.Next().Id);
+            }
+        }
+
+        [Fact]
+        public void MessagesWithoutPayloadHashAndCompare()
+        {
+            var set = new System.Collections.Generic.HashSet<Message.Message> { new Message.Message(MessageId.Version) };
+            Assert.Contains(new Message.Message(MessageId.Version), set);
+        }
+
+        [Fact]
         public void AZeroLengthPayloadIsAWholeMessage()
         {
             using (var harness = new EngineHarness())

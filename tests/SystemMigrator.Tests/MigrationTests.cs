@@ -56,6 +56,26 @@ namespace SystemMigrator.Tests
         }
 
         [Fact]
+        public void AFileLinkThatCannotBeRecreatedIsAFaultedFile()
+        {
+            using (var harness = new EngineHarness())
+            {
+                string alice = Path.Combine(harness.MachineRoot, "drives", "C", "Users", "alice");
+                System.Diagnostics.Process.Start("ln", "-s Documents/notes.txt \"" + Path.Combine(alice, "notes-link.txt") + "\"").WaitForExit();
+                string taken = Directory.CreateDirectory(Path.Combine(harness.MachineRoot, "drives", "D", "Users", "alice")).FullName;
+                File.WriteAllText(Path.Combine(taken, "notes-link.txt"), "taken");
+                harness.Send(MessageId.FileCopyRequest, CToD());
+
+                int busy;
+                var report = Final(harness, out busy);
+
+                Assert.Equal(FileCopyReport.Types.Error.Success, report.ErrorCode);
+                Assert.EndsWith("notes-link.txt", report.FaultedFiles.Single());
+                Assert.True(File.Exists(Path.Combine(taken, "Documents", "notes.txt")));
+            }
+        }
+
+        [Fact]
         public void CancelEndsALargerCopy()
         {
             using (var harness = new EngineHarness())

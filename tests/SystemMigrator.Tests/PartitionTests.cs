@@ -73,7 +73,7 @@ namespace SystemMigrator.Tests
         }
 
         [Fact]
-        public void AnUnknownFileSystemOrAMissingPartitionFails()
+        public void AnUnknownFileSystemAMissingPartitionOrNoPartitionGivenFails()
         {
             using (var harness = new EngineHarness())
             {
@@ -83,6 +83,12 @@ namespace SystemMigrator.Tests
 
                 harness.Send(MessageId.PartitionRemove, new PartitionRemove { DriveID = 1, PartitionID = 9 });
                 Assert.Equal(PartitionRemove.Types.Error.Failed, Done(harness, MessageId.PartitionRemove, PartitionRemove.Parser).ErrorCode);
+
+                // A job that throws ends as Failed, and the next request is taken.
+                harness.Send(MessageId.PartitionCreate, new PartitionCreate { DriveID = 1 });
+                Assert.Equal(PartitionCreate.Types.Error.Failed, Done(harness, MessageId.PartitionCreate, PartitionCreate.Parser).ErrorCode);
+                harness.Send(MessageId.PartitionRemove, new PartitionRemove { DriveID = 1, PartitionID = 9 });
+                Assert.Equal(PartitionRemove.Types.Error.Busy, harness.Next(MessageId.PartitionRemove, PartitionRemove.Parser).ErrorCode);
             }
         }
 

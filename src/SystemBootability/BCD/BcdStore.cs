@@ -63,6 +63,8 @@ namespace SystemMigrator.SystemBootability.BCD
                     // The Scope of this class is reused later to rebuild every object WMI returns,
                     // so it must stay set while the store is open.
                     m_bcdStoreClass = new ManagementClass(@"root\WMI", "BcdStore", null);
+                    // Impersonation and privileges apply to every call made through this scope.
+                    m_bcdStoreClass.Scope.Options = options;
 
                     // Open the store
                     var methodParams = m_bcdStoreClass.GetMethodParameters("OpenStore");

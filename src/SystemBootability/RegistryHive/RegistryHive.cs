@@ -143,11 +143,13 @@ namespace SystemMigrator.SystemBootability.RegistryHive
 
         public override void Close()
         {
-            // Skips CloseHive for a zero handle. A close failure is only logged, so Close and
-            // Dispose never throw for it.
+            // Skips CloseHive for a zero handle, and the handle is zeroed once closed, so a second
+            // Close or Dispose does nothing. A close failure is only logged, so Close and Dispose
+            // never throw for it.
             if (m_hiveObjectPtr != IntPtr.Zero)
             {
                 var status = OffregApi.CloseHive(m_hiveObjectPtr);
+                m_hiveObjectPtr = IntPtr.Zero;
 
                 if (status != 0)
                     logger.Error("Unable to close registry hive: {0}", HivePath);

@@ -39,11 +39,12 @@ namespace SystemMigrator.SystemBootability.RegistryHive
                         parsedOk = false;
                     else
                     {
-                        // eos counts bytes up to the first two-byte zero char. For bytes 41 00 42
-                        // 00 00 00, eos ends at 4 and decodes to "AB".
+                        // eos counts bytes up to the first two-byte zero char, or to the end when
+                        // there is none. For bytes 41 00 42 00 00 00, eos ends at 4 and decodes to
+                        // "AB"; 41 00 42 00 decodes to "AB" as well.
                         int eos = 0;
-                        while (data.Length > eos + sizeof (char) && (0 != data[eos] || 0 != data[eos + 1]))
-                            eos += sizeof (char); // Strings must be null terminated
+                        while (data.Length >= eos + sizeof (char) && (0 != data[eos] || 0 != data[eos + 1]))
+                            eos += sizeof (char); // Strings may lack the null terminator
                         parsedData = StringEncoding.GetString(data, 0, eos);
                         parsedOk = true;
                     }
@@ -92,8 +93,8 @@ namespace SystemMigrator.SystemBootability.RegistryHive
                         parsedData = new string[]{};
                         parsedOk = true;
                     }
-                    else if (0 != data[data.Length - 4] || 0 != data[data.Length - 3] || 0 != data[data.Length - 2] ||
-                             0 != data[data.Length - 1]) // Strings must be double null terminated
+                    else if (data.Length < 2 * sizeof (char) || 0 != data[data.Length - 4] || 0 != data[data.Length - 3] ||
+                             0 != data[data.Length - 2] || 0 != data[data.Length - 1]) // Strings must be double null terminated
                         parsedOk = false;
                     else
                     {

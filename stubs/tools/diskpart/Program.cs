@@ -105,11 +105,11 @@ namespace StandIn
             else if ((match = Regex.Match(lower, @"^assign(?:\s+letter=([a-z])|\s+mount=(.+))?$")).Success)
             {
                 Assign(match.Groups[1].Success ? char.ToUpperInvariant(match.Groups[1].Value[0]) : (char?)null,
-                    match.Groups[2].Success ? command.Substring(command.IndexOf('=') + 1).Trim() : null);
+                    match.Groups[2].Success ? command.Substring(command.IndexOf('=') + 1).Trim().Trim('"') : null);
             }
             else if ((match = Regex.Match(lower, @"^remove\s+(?:letter=([a-z])|mount=(.+))$")).Success)
             {
-                Remove(match.Groups[1].Success ? char.ToUpperInvariant(match.Groups[1].Value[0]) + @":\" : command.Substring(command.IndexOf('=') + 1).Trim());
+                Remove(match.Groups[1].Success ? char.ToUpperInvariant(match.Groups[1].Value[0]) + @":\" : command.Substring(command.IndexOf('=') + 1).Trim().Trim('"'));
             }
             else if (lower == "active" || lower == "inactive")
             {
