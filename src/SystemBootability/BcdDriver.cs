@@ -261,10 +261,10 @@ namespace SystemMigrator.SystemBootability
             bool result = false;
 
             // retrieve system partition index in NT style
-            string legacyNTFileSystemDriveType = string.Format(@"\Device\Harddisk{0}\Partition{1}", systemDiskId, bootPartitionId);
+            string ntPartitionPath = string.Format(@"\Device\Harddisk{0}\Partition{1}", systemDiskId, bootPartitionId);
             // The NT device path is built from WMI indexes; for example disk 1 and partition 2
             // give \Device\Harddisk1\Partition2.
-            logger.Info("Updating boot partition reference to (Disk {0}, Partition {1} [{2}]) in store {3}", systemDiskId, bootPartitionId, legacyNTFileSystemDriveType, storePath);
+            logger.Info("Updating boot partition reference to (Disk {0}, Partition {1} [{2}]) in store {3}", systemDiskId, bootPartitionId, ntPartitionPath, storePath);
 
             // do not allow use of this method if it impacts the system booted volume (C: on most cases) and protection flag is enabled [safety measure]
             string systemVolume = Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System));
@@ -285,13 +285,13 @@ namespace SystemMigrator.SystemBootability
 
                 if (result)
                 {
-                    int biosBootSuccess = 0;
+                    int bootManagerSuccess = 0;
 
                     // Element 0x11000001 is read from each boot manager entry. Only partition
                     // devices are rewritten, and other device kinds are skipped.
                     foreach (var bcdObject in bcdStore.EnumerateObjects(BcdObjectType.BCDAPPLICATION_BOOTMGR))
                     {
-                        BcdElement element = bcdObject.GetElement(0x11000001, false);
+                        BcdElement element = bcdObject.GetElement((uint)BcdElementType.BcdLibraryElementTypes.BcdLibraryDevice_ApplicationDevice, false);
 
                         // If the element is missing or is not a device element, the 'as' cast
                         // yields null and the Device access throws.
@@ -300,7 +300,7 @@ namespace SystemMigrator.SystemBootability
                         {
                             // Device type and options are kept, and only the partition path is
                             // replaced.
-                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(deviceData.DeviceType, deviceData.AdditionalOptions, legacyNTFileSystemDriveType);
+                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(deviceData.DeviceType, deviceData.AdditionalOptions, ntPartitionPath);
 
                             BcdDeviceElement newElement = new BcdDeviceElement(element.ObjectId, element.TypeId, newDeviceData);
 
@@ -310,24 +310,23 @@ namespace SystemMigrator.SystemBootability
 
                             if (result)
                             {
-                                biosBootSuccess++;
+                                bootManagerSuccess++;
                             }
                         }
                     }
 
-                    int efiBootSuccess = 0;
+                    int memoryDiagnosticSuccess = 0;
 
-                    // The memory diagnostic entries count toward the second success counter. The
-                    // name efiBootSuccess does not match this source.
+                    // The memory diagnostic entries count toward the second success counter.
                     foreach (var bcdObject in bcdStore.EnumerateObjects(BcdObjectType.BCDAPPLICATION_MEMDIAG))
                     {
-                        BcdElement element = bcdObject.GetElement(0x11000001, false);
+                        BcdElement element = bcdObject.GetElement((uint)BcdElementType.BcdLibraryElementTypes.BcdLibraryDevice_ApplicationDevice, false);
 
                         BcdDevicePartitionData deviceData = (element as BcdDeviceElement).Device as BcdDevicePartitionData;
 
                         if (deviceData != null)
                         {
-                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(deviceData.DeviceType, deviceData.AdditionalOptions, legacyNTFileSystemDriveType);
+                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(deviceData.DeviceType, deviceData.AdditionalOptions, ntPartitionPath);
 
                             BcdDeviceElement newElement = new BcdDeviceElement(element.ObjectId, element.TypeId, newDeviceData);
 
@@ -335,20 +334,20 @@ namespace SystemMigrator.SystemBootability
 
                             if (result)
                             {
-                                efiBootSuccess++;
+                                memoryDiagnosticSuccess++;
                             }
                         }
                         
                     }
 
                      // has boot record been correctly updated?
-                    if ((result) && (biosBootSuccess > 0 && efiBootSuccess > 0))
+                    if ((result) && (bootManagerSuccess > 0 && memoryDiagnosticSuccess > 0))
                     {
                         logger.Info("Boot partition reference was successfully updated.");
                     }
                     else
                     {
-                        logger.Error("Application was unable to update system partition reference [{0}] in BCD store {1}", legacyNTFileSystemDriveType, storePath);
+                        logger.Error("Application was unable to update system partition reference [{0}] in BCD store {1}", ntPartitionPath, storePath);
                         result = false;
                     }
                 }
@@ -374,9 +373,9 @@ namespace SystemMigrator.SystemBootability
             bool result = false;
 
             // retrieve system partition index in NT style
-            string legacyNTFileSystemDriveType = string.Format(@"\Device\Harddisk{0}\Partition{1}", systemDiskId, systemPartitionId);
+            string ntPartitionPath = string.Format(@"\Device\Harddisk{0}\Partition{1}", systemDiskId, systemPartitionId);
 
-            logger.Info("Updating system partition reference to (Disk {0}, Partition {1} [{2}]) in store {3}", systemDiskId, systemPartitionId, legacyNTFileSystemDriveType, storePath);
+            logger.Info("Updating system partition reference to (Disk {0}, Partition {1} [{2}]) in store {3}", systemDiskId, systemPartitionId, ntPartitionPath, storePath);
 
             // do not allow use of this method if it impacts the system booted volume (C: on most cases) and protection flag is enabled [safety measure]
             string systemVolume = Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System));
@@ -396,16 +395,16 @@ namespace SystemMigrator.SystemBootability
                 if (result)
                 {
 
-                    int biosBootSuccess = 0;
+                    int osLoaderSuccess = 0;
 
                     foreach (var bcdObject in bcdStore.EnumerateObjects(BcdObjectType.BCDAPPLICATION_OSLOADER))
                     {
-                        BcdElement element = bcdObject.GetElement(0x11000001, false);
+                        BcdElement element = bcdObject.GetElement((uint)BcdElementType.BcdLibraryElementTypes.BcdLibraryDevice_ApplicationDevice, false);
 
                         BcdDevicePartitionData deviceData = (element as BcdDeviceElement).Device as BcdDevicePartitionData;
                         if (deviceData != null)
                         {
-                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(deviceData.DeviceType, deviceData.AdditionalOptions, legacyNTFileSystemDriveType);
+                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(deviceData.DeviceType, deviceData.AdditionalOptions, ntPartitionPath);
 
                             BcdDeviceElement newElement = new BcdDeviceElement(element.ObjectId, element.TypeId, newDeviceData);
 
@@ -413,44 +412,44 @@ namespace SystemMigrator.SystemBootability
 
                             if (result)
                             {
-                                biosBootSuccess++;
+                                osLoaderSuccess++;
                             }
                         }
 
                         // OS loader entries are patched twice: once for element 0x11000001 and
                         // once for 0x21000001, and both updates count toward the same counter.
-                        BcdElement element1 = bcdObject.GetElement(0x21000001, false);
+                        BcdElement osDeviceElement = bcdObject.GetElement((uint)BcdElementType.BcdOSLoaderElementTypes.BcdOSLoaderDevice_OSDevice, false);
 
-                        BcdDevicePartitionData deviceData1 = (element1 as BcdDeviceElement).Device as BcdDevicePartitionData;
-                        if (deviceData1 != null)
+                        BcdDevicePartitionData osDeviceData = (osDeviceElement as BcdDeviceElement).Device as BcdDevicePartitionData;
+                        if (osDeviceData != null)
                         {
-                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(deviceData1.DeviceType, deviceData1.AdditionalOptions, legacyNTFileSystemDriveType);
+                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(osDeviceData.DeviceType, osDeviceData.AdditionalOptions, ntPartitionPath);
 
-                            BcdDeviceElement newElement = new BcdDeviceElement(element1.ObjectId, element1.TypeId, newDeviceData);
+                            BcdDeviceElement newElement = new BcdDeviceElement(osDeviceElement.ObjectId, osDeviceElement.TypeId, newDeviceData);
 
                             result &= bcdObject.SetPartitionDeviceElement(newElement);
 
                             if (result)
                             {
-                                biosBootSuccess++;
+                                osLoaderSuccess++;
                             }
                         }
                         
                     }
 
-                    int efiBootSuccess = 0;
+                    int resumeSuccess = 0;
 
                     // Hibernate resume entries must also contain a partition device, or the method
                     // reports failure.
                     foreach (var bcdObject in bcdStore.EnumerateObjects(BcdObjectType.BCDAPPLICATION_HIBERNATERESUME))
                     {
-                        BcdElement element = bcdObject.GetElement(0x11000001, false);
+                        BcdElement element = bcdObject.GetElement((uint)BcdElementType.BcdLibraryElementTypes.BcdLibraryDevice_ApplicationDevice, false);
 
                         BcdDevicePartitionData deviceData = (element as BcdDeviceElement).Device as BcdDevicePartitionData;
 
                         if (deviceData != null)
                         {
-                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(deviceData.DeviceType, deviceData.AdditionalOptions, legacyNTFileSystemDriveType);
+                            BcdDevicePartitionData newDeviceData = new BcdDevicePartitionData(deviceData.DeviceType, deviceData.AdditionalOptions, ntPartitionPath);
 
                             BcdDeviceElement newElement = new BcdDeviceElement(element.ObjectId, element.TypeId, newDeviceData);
 
@@ -458,19 +457,19 @@ namespace SystemMigrator.SystemBootability
 
                             if (result)
                             {
-                                efiBootSuccess++;
+                                resumeSuccess++;
                             }
                         }
                     }
 
                     // has system record been correctly updated?
-                    if ((result) && (efiBootSuccess > 0 && biosBootSuccess > 0))
+                    if ((result) && (resumeSuccess > 0 && osLoaderSuccess > 0))
                     {
                         logger.Info("System partition reference was successfully updated.");
                     }
                     else
                     {
-                        logger.Error("Application was unable to update system partition reference [{0}] in BCD store {1}", legacyNTFileSystemDriveType, storePath);
+                        logger.Error("Application was unable to update system partition reference [{0}] in BCD store {1}", ntPartitionPath, storePath);
                         result = false;
                     }
                 }
@@ -523,7 +522,7 @@ namespace SystemMigrator.SystemBootability
         private bool ExecuteProcess(string processFile, string arguments)
         {
             bool result = false;
-            IProcessProxy reProcess = null;
+            IProcessProxy process = null;
 
             // initialize process outputs
             m_processStdOutput = string.Empty;
@@ -535,48 +534,48 @@ namespace SystemMigrator.SystemBootability
             try
             {
                 // create a new process instance to execute requested file
-                reProcess = (IProcessProxy) ( Activator.CreateInstance(m_processClassType) );
+                process = (IProcessProxy)Activator.CreateInstance(m_processClassType);
 
                 // set process parameters, allowing launching the process without a visible console window and retrieving output
-                reProcess.StartInfo.CreateNoWindow = true;
+                process.StartInfo.CreateNoWindow = true;
                 // Shell execute must be off for the stream redirection below to be allowed.
-                reProcess.StartInfo.UseShellExecute = false;
-                reProcess.StartInfo.RedirectStandardInput = false;
-                reProcess.StartInfo.RedirectStandardOutput = true;
-                reProcess.StartInfo.RedirectStandardError = true;
+                process.StartInfo.UseShellExecute = false;
+                process.StartInfo.RedirectStandardInput = false;
+                process.StartInfo.RedirectStandardOutput = true;
+                process.StartInfo.RedirectStandardError = true;
 
                 // attach the required handlers to redirect console and error outputs
-                reProcess.OutputDataReceived += (sender, args) =>
+                process.OutputDataReceived += (sender, args) =>
                     {
                         // Each line arrives asynchronously. A final null Data at end of stream
                         // adds an empty line, which the trim below removes.
                         m_processStdOutput += args.Data + Environment.NewLine;
                     };
 
-                reProcess.ErrorDataReceived += (sender, args) =>
+                process.ErrorDataReceived += (sender, args) =>
                     {
                         m_processStdError += args.Data + Environment.NewLine;
                     };
 
                 // attribute process launching arguments
-                reProcess.StartInfo.Arguments = arguments;
-                reProcess.StartInfo.FileName = processFile;
+                process.StartInfo.Arguments = arguments;
+                process.StartInfo.FileName = processFile;
 
                 // launch process
-                reProcess.Start();
+                process.Start();
                 // Asynchronous reading of both streams prevents a deadlock when one pipe buffer
                 // fills while WaitForExit blocks.
-                reProcess.BeginOutputReadLine();
-                reProcess.BeginErrorReadLine();
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
 
                 // wait until process finishes
-                reProcess.WaitForExit();
+                process.WaitForExit();
 
-                int exitCode = reProcess.ExitCode;
+                int exitCode = process.ExitCode;
                 logger.Info("BCD process finished with code {0}", exitCode);
 
                 // Any nonzero exit code, or an exception during launch, leaves the result false.
-                result = (exitCode == 0) ? true : false;
+                result = exitCode == 0;
 
                 // remove possible trailing line feed characters 
                 m_processStdOutput = m_processStdOutput.TrimEnd(Environment.NewLine.ToCharArray());
@@ -588,11 +587,11 @@ namespace SystemMigrator.SystemBootability
             }
             finally
             {
-                if (reProcess!= null)
+                if (process != null)
                 {
                     // dispose process object
-                    reProcess.Close();
-                    reProcess = null;
+                    process.Close();
+                    process = null;
                 }
             }
 

@@ -17,16 +17,16 @@ namespace SystemMigrator.SystemBootability.BCD
         {
             BcdDeviceData deviceData = null;
 
-            // The device type selects the subclass. Only partition (2) and file (4) devices carry
-            // a Path that is read.
+            // The device type selects the subclass. Only partition and ramdisk devices carry a
+            // Path that is read.
             UInt32 type = Convert.ToUInt32(obj.Properties["DeviceType"].Value.ToString());
 
-            if (type == 2u)
+            if (type == (uint)BcdDeviceType.PartitionDevice)
             {
                 // Device is a partition.
                 deviceData = new BcdDevicePartitionData(obj);
             }
-            else if (type == 4u)
+            else if (type == (uint)BcdDeviceType.RamdiskDevice)
             {
                 // Device is a File on some other device. i.e. the source of the iso if booting an iso.
                 deviceData = new BcdDeviceFileData(obj);

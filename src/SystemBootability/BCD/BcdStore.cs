@@ -291,7 +291,7 @@ namespace SystemMigrator.SystemBootability.BCD
         /// </summary>
         private BcdObject[] ConvertWmiObjectToBcdObject(ManagementBaseObject[] wmiObjects)
         {
-            List<BcdObject> BCDObjects = new List<BcdObject>();
+            List<BcdObject> bcdObjects = new List<BcdObject>();
 
             foreach (ManagementBaseObject wmiObject in wmiObjects)
             {
@@ -299,11 +299,11 @@ namespace SystemMigrator.SystemBootability.BCD
 
                 if (bcdObject != null)
                 {
-                    BCDObjects.Add(bcdObject);
+                    bcdObjects.Add(bcdObject);
                 }
             }
 
-            return BCDObjects.ToArray();
+            return bcdObjects.ToArray();
         }
     }
 }
