@@ -416,8 +416,8 @@ namespace SystemMigrator.Handlers
         private void ClearSystemMountTable(Partition systemPartition, Boolean mountSystemVolume)
         {
             string hivePath;
+            uint entriesFound;
             uint entriesRemoved;
-            uint diskTablesDleleted;
 
             try
             {
@@ -455,9 +455,7 @@ namespace SystemMigrator.Handlers
                 throw new BootabilityException("Unable to load SYSTEM registry hive from " + hivePath, BootabilityException.ErrorCode.RegistryHiveLoadFailed);
             }
 
-            entriesRemoved = 0;
-            diskTablesDleleted = 0;
-            if (!m_registryDriver.ClearSystemMountTable(out entriesRemoved, out diskTablesDleleted))
+            if (!m_registryDriver.ClearSystemMountTable(out entriesFound, out entriesRemoved))
             {
                 logger.Error("Unable to clear system mount table");
 
@@ -585,8 +583,6 @@ namespace SystemMigrator.Handlers
             }
 
             SendMessage(message);
-
-            return;
         }
 
         // IMessageHandler

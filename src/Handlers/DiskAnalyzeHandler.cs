@@ -85,7 +85,7 @@ namespace SystemMigrator.Handlers
                     }
                     else if (request.Action == FileTypeStructureRequest.Types.Action.Stop)
                     {
-                        error = OnDiskAnalyzerStopRequest();
+                        error = OnDiskAnalyzeStopRequest();
                     }
                     else if (request.Action == FileTypeStructureRequest.Types.Action.Report)
                     {
@@ -162,7 +162,7 @@ namespace SystemMigrator.Handlers
             return error;
         }
 
-        FileTypeStructure.Types.Error OnDiskAnalyzerStopRequest()
+        FileTypeStructure.Types.Error OnDiskAnalyzeStopRequest()
         {
             FileTypeStructure.Types.Error error = FileTypeStructure.Types.Error.Interrupted;
             
@@ -184,7 +184,7 @@ namespace SystemMigrator.Handlers
         {
             FileTypeStructure.Types.Error error = FileTypeStructure.Types.Error.Busy;
             var disks = m_systemService.DiskData();
-            bool succes = true;
+            bool success = true;
 
             if (!disks.ContainsKey(request.DriveId))
             {
@@ -204,35 +204,35 @@ namespace SystemMigrator.Handlers
                     if (!String.IsNullOrEmpty(fileType.Extensions))
                     {
                         string[] splittedTypes = fileType.Extensions.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim()).ToArray();
-                        succes &= m_analyzeService.AddFileTypeWithExtensionFilter((int)fileType.TypeId, splittedTypes);
+                        success &= m_analyzeService.AddFileTypeWithExtensionFilter((int)fileType.TypeId, splittedTypes);
 
                         logger.Debug("Type {0}, extensions {1}", fileType.TypeId, fileType.Extensions);
                     }
                     else
                     {
                         string[] splittedPaths = fileType.Paths.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim()).ToArray();
-                        succes &= m_analyzeService.AddFileTypeWithPathFilter((int)fileType.TypeId, splittedPaths);
+                        success &= m_analyzeService.AddFileTypeWithPathFilter((int)fileType.TypeId, splittedPaths);
 
                         logger.Debug("Type {0}, paths {1}", fileType.TypeId, fileType.Paths);
                     }
                 }
 
-                if (succes) // all fileTypes were successfully added
+                if (success) // all fileTypes were successfully added
                 {
                     if (request.PartitionId != -1) // single partition analysis
                     {
                         logger.Info("Analyzing single partition: {0}", request.PartitionId);
                         m_analyzedPartition = disks[request.DriveId].PartitionTable[(uint)request.PartitionId];
-                        succes = m_analyzeService.StartDiskAnalyze(m_analyzedPartition);
+                        success = m_analyzeService.StartDiskAnalyze(m_analyzedPartition);
                     }
                     else // entire drive analysis
                     {
                         logger.Info("Analyzing all mounted partitions");
                         m_analyzedPartition = null;
-                        succes = m_analyzeService.StartDiskAnalyze(m_analyzedDisk);
+                        success = m_analyzeService.StartDiskAnalyze(m_analyzedDisk);
                     }
 
-                    if (!succes)
+                    if (!success)
                         error = FileTypeStructure.Types.Error.InvalidState;
                 }
                 else // error while processing file types

@@ -18,10 +18,10 @@ namespace SystemMigrator.Handlers
         private string m_loggerBaseFilePath;
         private string m_loggerArchiveDirectory;
 
-        public LoggerInfoHandler(string loggerBaseFilePath, string loggerArchiveDirecory)
+        public LoggerInfoHandler(string loggerBaseFilePath, string loggerArchiveDirectory)
         {
             m_loggerBaseFilePath = loggerBaseFilePath;
-            m_loggerArchiveDirectory = loggerArchiveDirecory;
+            m_loggerArchiveDirectory = loggerArchiveDirectory;
 
             logger.Debug("Base log file path: {0}", m_loggerBaseFilePath);
             logger.Debug("Arhchive log directory path: {0}", m_loggerArchiveDirectory);

@@ -150,11 +150,11 @@ namespace SystemMigrator.Handlers
                             userDir + @"\Music",
                             userDir + @"\Videos"
                         };
-                        string[] userPaths1 = Directory.EnumerateFileSystemEntryInfos<string>(userDir, "*", options)
+                        string[] userDirPaths = Directory.EnumerateFileSystemEntryInfos<string>(userDir, "*", options)
                                                 .ToArray()
                                                 .Except(userPathsFilter)
                                                 .ToArray();
-                        request.SystemPaths.AddRange(userPaths1);
+                        request.SystemPaths.AddRange(userDirPaths);
                     }
                 }
                 else

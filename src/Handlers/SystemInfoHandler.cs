@@ -71,11 +71,11 @@ namespace SystemMigrator.Handlers
         {
             try
             {
-                Dictionary<uint, Disk> dict = m_systemService.DiskData();
+                Dictionary<uint, Disk> disks = m_systemService.DiskData();
 
                 Message.SystemInfo systemInfo = new Message.SystemInfo();
 
-                foreach (Disk disk in dict.Values)
+                foreach (Disk disk in disks.Values)
                 {
                     Message.SystemInfo.Types.DriveInfo driveInfo = SystemDiskToMessageDisk(disk);
                     systemInfo.Drives.Add(driveInfo);
