@@ -41,7 +41,7 @@ namespace SystemMigrator.Migration
                 VolumeInfo info = Volume.GetVolumeInfo(Path.GetPathRoot(DestinationRoot));
                 string guid = info.Guid;
                 int start = info.Guid.IndexOf('{') + 1;
-                string volumeGuid = guid.Substring(start, Guid.Empty.ToString("D").Length); ;
+                string volumeGuid = guid.Substring(start, Guid.Empty.ToString("D").Length);
                 DestinationVolume = new Guid(volumeGuid);
             }
             catch (Exception)

@@ -36,15 +36,15 @@ namespace SystemMigrator.Migration
             DirectorySecurity sourceSecurity = sourceInfo.GetAccessControl(AccessControlSections.All);
 
             // New object must be used to enforce correct SID mapping
-            DirectorySecurity DestSecurity = new DirectorySecurity();
+            DirectorySecurity destSecurity = new DirectorySecurity();
             // The descriptor is moved in binary form, so owner, group, DACL and SACL are copied
             // byte for byte into a fresh object.
-            DestSecurity.SetSecurityDescriptorBinaryForm(sourceSecurity.GetSecurityDescriptorBinaryForm());
+            destSecurity.SetSecurityDescriptorBinaryForm(sourceSecurity.GetSecurityDescriptorBinaryForm());
 
             if(!sourceInfo.EntryInfo.IsEncrypted)
             {
                 // Directory can be simply created
-                Directory.CreateDirectory(task.DestinationPath, DestSecurity);
+                Directory.CreateDirectory(task.DestinationPath, destSecurity);
                 destInfo = new DirectoryInfo(task.DestinationPath);
 
                 if(destInfo.EntryInfo.IsEncrypted)
@@ -73,7 +73,7 @@ namespace SystemMigrator.Migration
                 }
                 destInfo = new DirectoryInfo(task.DestinationPath);
                 // The imported directory gets the source's descriptor, as a created one does.
-                destInfo.SetAccessControl(DestSecurity);
+                destInfo.SetAccessControl(destSecurity);
             }
 
             // Copy attributes, encryption & compression are applied
@@ -174,13 +174,13 @@ namespace SystemMigrator.Migration
             DirectorySecurity sourceSecurity = sourceInfo.GetAccessControl(AccessControlSections.All);
 
             // New object must be used to enforce correct SID mapping
-            DirectorySecurity DestSecurity = new DirectorySecurity();
+            DirectorySecurity destSecurity = new DirectorySecurity();
             // Security is copied only after the link exists, because it is set on the link object
             // itself.
-            DestSecurity.SetSecurityDescriptorBinaryForm(sourceSecurity.GetSecurityDescriptorBinaryForm());
+            destSecurity.SetSecurityDescriptorBinaryForm(sourceSecurity.GetSecurityDescriptorBinaryForm());
 
             DirectoryInfo destInfo = new DirectoryInfo(task.DestinationPath);
-            destInfo.SetAccessControl(DestSecurity);
+            destInfo.SetAccessControl(destSecurity);
 
             // As Hardlink are not implemented yet, complete reparse implementation requires to set 
             // FILE_ATTRIBUTE_REPARSE_POINT
@@ -237,13 +237,13 @@ namespace SystemMigrator.Migration
             destInfo.Attributes = sourceInfo.Attributes;
 
             // Copy DACL and SACL
-            FileSecurity tempDestSecurity = sourceInfo.GetAccessControl(AccessControlSections.All);
+            FileSecurity destSecurity = sourceInfo.GetAccessControl(AccessControlSections.All);
 
             // Enforce inherited rights are preserved (destination file has different parent)
-            tempDestSecurity.SetAccessRuleProtection(true, true);
+            destSecurity.SetAccessRuleProtection(true, true);
 
             // Set ACLs
-            destInfo.SetAccessControl(tempDestSecurity);
+            destInfo.SetAccessControl(destSecurity);
 
             // Synchornize compression with source
             if (sourceInfo.EntryInfo.IsCompressed)
@@ -292,27 +292,27 @@ namespace SystemMigrator.Migration
                     }
 
                     // Copy DACL and SACL
-                    FileSecurity tempDestSecurity = sourceStream.GetAccessControl();
+                    FileSecurity destSecurity = sourceStream.GetAccessControl();
 
                     // Enforce inherited rights are preserved (destination file has different parent)
-                    tempDestSecurity.SetAccessRuleProtection(true, true);
+                    destSecurity.SetAccessRuleProtection(true, true);
 
                     // The ACL is set through the still-open destination handle, before either
                     // stream is closed.
-                    destStream.SetAccessControl(tempDestSecurity);
+                    destStream.SetAccessControl(destSecurity);
                 }
             }
 
             // Copy attributes, encryption & compression are removed on stream close
             try
             {
-                System.IO.FileAttributes tempAttributes = File.GetAttributes(task.SourcePath);
+                System.IO.FileAttributes sourceAttributes = File.GetAttributes(task.SourcePath);
 
-                File.SetAttributes(task.DestinationPath, tempAttributes);
+                File.SetAttributes(task.DestinationPath, sourceAttributes);
 
                 // The Compressed flag is taken from the source. The else branch re-reads the
                 // destination after SetAttributes to decide whether to decompress.
-                if((tempAttributes & System.IO.FileAttributes.Compressed) == System.IO.FileAttributes.Compressed)
+                if((sourceAttributes & System.IO.FileAttributes.Compressed) == System.IO.FileAttributes.Compressed)
                 {
                     File.Compress(task.DestinationPath);
                 }
@@ -392,11 +392,11 @@ namespace SystemMigrator.Migration
                 // Set DACL and SACL
                 FileInfo destInfo = new FileInfo(task.DestinationPath);
                 // AccessControlSections.All covers owner, group, DACL and SACL.
-                FileSecurity tempDestSecurity = sourceInfo.GetAccessControl(AccessControlSections.All);
+                FileSecurity destSecurity = sourceInfo.GetAccessControl(AccessControlSections.All);
 
                 // Enforce inherited rights are preserved (destination file has different parent)
-                tempDestSecurity.SetAccessRuleProtection(true, true);
-                destInfo.SetAccessControl(tempDestSecurity);
+                destSecurity.SetAccessRuleProtection(true, true);
+                destInfo.SetAccessControl(destSecurity);
 
                 // Attributes are set last, after the link and its ACL exist.
                 File.SetAttributes(task.DestinationPath, sourceInfo.Attributes);

@@ -302,7 +302,6 @@ namespace SystemMigrator.SystemSetup
             {
                 diskPartProcess.StandardInput.WriteLine("select disk {0}", diskId);
                 diskPartProcess.StandardInput.WriteLine("select partition {0}", partitionId);
-                // The path is not quoted here, so a path with spaces may be split by diskpart.
                 diskPartProcess.StandardInput.WriteLine("remove mount=\"{0}\"", SanitizeArgument(path));
                 diskPartProcess.StandardInput.WriteLine("exit");
                 ret = (EndSession(diskPartProcess) == 0);
@@ -464,8 +463,7 @@ namespace SystemMigrator.SystemSetup
                 // of reaching diskpart. The original string, not a normalized form, is what gets
                 // sent.
                 Guid.Parse(type);
-                string id = type;
-                ret = CreatePartition(diskId, sizeInBytes, offsetInBytes, id);
+                ret = CreatePartition(diskId, sizeInBytes, offsetInBytes, type);
             }
             catch (Exception)
             {
@@ -621,8 +619,8 @@ namespace SystemMigrator.SystemSetup
             if (diskPartProcess != null)
             {
                 // Truncated to whole MB, so sizes under 1 MB produce maximum=0.
-                ulong VhdSizeInMB = (sizeInBytes / 1024 / 1024);
-                diskPartProcess.StandardInput.WriteLine("create vdisk file=\"{0}\" maximum={1}", SanitizeArgument(vhdFile), VhdSizeInMB);
+                ulong vhdSizeInMB = (sizeInBytes / 1024 / 1024);
+                diskPartProcess.StandardInput.WriteLine("create vdisk file=\"{0}\" maximum={1}", SanitizeArgument(vhdFile), vhdSizeInMB);
                 diskPartProcess.StandardInput.WriteLine("exit");
                 retval = (EndSession(diskPartProcess) == 0);
                 retval &= AssertOutput();
@@ -708,7 +706,7 @@ namespace SystemMigrator.SystemSetup
                     {
                         // Searches the whole output, including the detail text, for "Virtual
                         // Disk".
-                        if (m_processStdOutput.Contains($"Virtual Disk"))
+                        if (m_processStdOutput.Contains("Virtual Disk"))
                         {
                             ret = true;
                         }
