@@ -29,14 +29,14 @@ namespace SystemMigrator.SystemInfo
         /// largest id plus 1.
         /// </summary>
         private long[] m_fileTypeSizeResult;
-        private long m_unclassifedSize;
+        private long m_unclassifiedSize;
 
         private CancellationTokenSource m_analyzeTaskToken;
         private Task m_analyzeTask;
         private volatile bool m_isTaskRunning;
         private volatile bool m_isTaskCompleted;
 
-        public event DiskAnazlyzeEventHandler DiskAnalyzeFinished;
+        public event DiskAnalyzeEventHandler DiskAnalyzeFinished;
 
         public DiskAnalyzeService()
         {
@@ -162,7 +162,7 @@ namespace SystemMigrator.SystemInfo
                 {
                     results.Add(fileTypeId, m_fileTypeSizeResult[fileTypeId]);
                 }
-                results.Add(m_fileTypeIds.Max() + 1, m_unclassifedSize);
+                results.Add(m_fileTypeIds.Max() + 1, m_unclassifiedSize);
             }
             return results;
         }
@@ -268,7 +268,7 @@ namespace SystemMigrator.SystemInfo
                 // Throws InvalidOperationException when no type is registered; that is caught
                 // below, and the log loop that follows then uses the previous array or null.
                 m_fileTypeSizeResult = new long[m_fileTypeIds.Max() + 1];
-                m_unclassifedSize = 0;
+                m_unclassifiedSize = 0;
 
                 // Backup and security privileges let enumeration reach files the caller could not
                 // otherwise read. They are reverted when the using block ends.
@@ -304,7 +304,7 @@ namespace SystemMigrator.SystemInfo
                             {
                                 // handle reserved or non-mounted partitions, use 'used' value as pessimistic approach
                                 logger.Debug("Unmounted partition {0} used space ({1}) will be added to unclassified group", partition.Id, partition.Used);
-                                m_unclassifedSize += (long)partition.Used;
+                                m_unclassifiedSize += (long)partition.Used;
                             }
                         }
                     }
@@ -331,7 +331,7 @@ namespace SystemMigrator.SystemInfo
             {
                 logger.Info("File type {0} size: {1} [{2} MB]", fileTypeId, m_fileTypeSizeResult[fileTypeId], m_fileTypeSizeResult[fileTypeId] / 1024 / 1024);
             }
-            logger.Info("Unclassified size {0} [{1} MB]", m_unclassifedSize, m_unclassifedSize / 1024 / 1024);
+            logger.Info("Unclassified size {0} [{1} MB]", m_unclassifiedSize, m_unclassifiedSize / 1024 / 1024);
 
             m_isTaskRunning = false;
 
@@ -473,7 +473,7 @@ namespace SystemMigrator.SystemInfo
                                 }
                                 else
                                 {
-                                    m_unclassifedSize += file.FileSize;
+                                    m_unclassifiedSize += file.FileSize;
                                 }
                             }
                             catch (Exception ex)
@@ -539,7 +539,7 @@ namespace SystemMigrator.SystemInfo
                     }
                     else
                     {
-                        Interlocked.Add(ref m_unclassifedSize, file.FileSize);
+                        Interlocked.Add(ref m_unclassifiedSize, file.FileSize);
                     }
                 }
                 catch (Exception ex)

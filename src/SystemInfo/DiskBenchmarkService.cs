@@ -254,7 +254,7 @@ namespace SystemMigrator.SystemInfo
             SafeFileHandle fileHandle, IntPtr readBuffer)
         {
             Stopwatch timer = new Stopwatch();
-            double speedMBPerSecond;
+            double speedInBytesPerSecond;
 
             // Any remainder smaller than one chunk is never transferred, so only the whole chunks
             // count. For example, a 1000-byte file with 300-byte chunks reads and reports 900.
@@ -274,21 +274,20 @@ namespace SystemMigrator.SystemInfo
                     throw new Win32Exception(Marshal.GetLastWin32Error());
                 }
             }
-            // The result is bytes per second despite the variable name; it is divided by 1024*1024
-            // only for the log message.
-            speedMBPerSecond = chunks == 0 ? 0 : (double)chunks * chunkSizeInBytes / timer.Elapsed.TotalSeconds;
+            // The result is bytes per second; it is divided by 1024*1024 only for the log message.
+            speedInBytesPerSecond = chunks == 0 ? 0 : (double)chunks * chunkSizeInBytes / timer.Elapsed.TotalSeconds;
 
             logger.Debug("Elapsed: {0}", timer.Elapsed.TotalSeconds);
-            logger.Info("Read test complete: {0} MB/s", speedMBPerSecond / (1024 * 1024));
+            logger.Info("Read test complete: {0} MB/s", speedInBytesPerSecond / (1024 * 1024));
 
-            return speedMBPerSecond;
+            return speedInBytesPerSecond;
         }
 
         private double TestWriteSpeed(ulong fileSizeInBytes, uint chunkSizeInBytes,
             SafeFileHandle fileHandle, IntPtr writeBuffer)
         {
             Stopwatch timer = new Stopwatch();
-            double speedMBPerSecond;
+            double speedInBytesPerSecond;
 
             int chunks = (int)(fileSizeInBytes / chunkSizeInBytes);
 
@@ -304,12 +303,12 @@ namespace SystemMigrator.SystemInfo
                     throw new Win32Exception(Marshal.GetLastWin32Error());
                 }
             }
-            speedMBPerSecond = chunks == 0 ? 0 : (double)chunks * chunkSizeInBytes / timer.Elapsed.TotalSeconds;
+            speedInBytesPerSecond = chunks == 0 ? 0 : (double)chunks * chunkSizeInBytes / timer.Elapsed.TotalSeconds;
 
             logger.Debug("Elapsed: {0}", timer.Elapsed.TotalSeconds);
-            logger.Info("Write test complete: {0} MB/s", speedMBPerSecond / (1024 * 1024));
+            logger.Info("Write test complete: {0} MB/s", speedInBytesPerSecond / (1024 * 1024));
 
-            return speedMBPerSecond;
+            return speedInBytesPerSecond;
         }
     }
 }

@@ -5,7 +5,7 @@ namespace SystemMigrator.SystemInfo
     /// <summary>
     /// Result maps each registered file type id to an accumulated size in bytes.
     /// </summary>
-    public delegate void DiskAnazlyzeEventHandler(object source, Dictionary<int, long> result);
+    public delegate void DiskAnalyzeEventHandler(object source, Dictionary<int, long> result);
 
     /// <summary>
     /// File types must be registered by id before an analysis starts, and ClearFileTypes resets
@@ -13,7 +13,7 @@ namespace SystemMigrator.SystemInfo
     /// </summary>
     public interface IDiskAnalyzeService
     {
-        event DiskAnazlyzeEventHandler DiskAnalyzeFinished;
+        event DiskAnalyzeEventHandler DiskAnalyzeFinished;
 
         bool AddFileTypeWithExtensionFilter(int fileTypeId, string[] extensions);
 

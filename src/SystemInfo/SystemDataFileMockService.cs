@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using System.Runtime.Serialization.Json;
 using SystemMigrator.SystemInfo;
 using System.Xml;
 using System.Runtime.Serialization;
 using NLog;
-
-using Reference = SystemMigrator.SystemInfo;
 
 namespace SystemMigrator.SystemInfo
 {
@@ -55,8 +52,8 @@ namespace SystemMigrator.SystemInfo
                     XmlWriterSettings settings = new XmlWriterSettings();
                     settings.Indent = true;
                     XmlWriter writer = XmlWriter.Create(fs, settings);
-                    DataContractSerializer jsonSerializer = new DataContractSerializer(disk.GetType());
-                    jsonSerializer.WriteObject(writer, disk);
+                    DataContractSerializer serializer = new DataContractSerializer(disk.GetType());
+                    serializer.WriteObject(writer, disk);
 
                     writer.Close();
                 }
@@ -122,8 +119,8 @@ namespace SystemMigrator.SystemInfo
                         logger.Debug("Loading disk info from file: {0}", filepath);
                         using (FileStream fs = new FileStream(filepath, FileMode.Open))
                         {
-                            DataContractSerializer jsonSerializer = new DataContractSerializer(typeof(Disk));
-                            Disk disk = (Disk)jsonSerializer.ReadObject(fs);
+                            DataContractSerializer serializer = new DataContractSerializer(typeof(Disk));
+                            Disk disk = (Disk)serializer.ReadObject(fs);
                             // Add throws on a duplicate Id, and the catch below drops that file.
                             m_diskData.Add(disk.Id, disk);
                             logger.Debug(disk.ToString());

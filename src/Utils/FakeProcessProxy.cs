@@ -100,19 +100,19 @@ namespace SystemMigrator.Utils
             lastCreatedInstance = this;
 
             // Write in the standard output
-            StreamWriter sw1 = new StreamWriter(m_standardOutputStream);
+            StreamWriter outputWriter = new StreamWriter(m_standardOutputStream);
             // The StreamWriter uses UTF-8 by default, which matches the decoding in the
             // Begin…ReadLine methods.
-            sw1.Write(setupStandardOutput);
-            sw1.Flush();
+            outputWriter.Write(setupStandardOutput);
+            outputWriter.Flush();
 
             // Once done then roll back the memory stream to the beginning
             m_standardOutputStream.Position = 0;
 
             // Write in the standard error
-            StreamWriter sw2 = new StreamWriter(m_standardErrorStream);
-            sw2.Write(setupStandardError);
-            sw2.Flush();
+            StreamWriter errorWriter = new StreamWriter(m_standardErrorStream);
+            errorWriter.Write(setupStandardError);
+            errorWriter.Flush();
 
             // Once done then roll back the memory stream to the beginning
             m_standardErrorStream.Position = 0;
@@ -286,7 +286,7 @@ namespace SystemMigrator.Utils
         /// Call back to retrieve standard input content
         /// </summary>
         /// <returns>The standard input content</returns>
-        public string GetStandatdInputContent()
+        public string GetStandardInputContent()
         {
             return Encoding.UTF8.GetString(m_standardInputStream.ToArray());
         }
@@ -324,7 +324,7 @@ namespace SystemMigrator.Utils
         /// <summary>
         /// Wait until the inner buffer is flush
         /// </summary>
-        public void WaitForTheInputIdle()
+        public void WaitForInputIdle()
         {
             Task.Delay(100).Wait();
         }

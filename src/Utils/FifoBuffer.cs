@@ -98,7 +98,7 @@ namespace SystemMigrator.Utils
             // becomes 16.
             if (length > (Capacity - Count))
             {
-                Resize((int)(Math.Ceiling((double)(length + Count) / (double)Capacity)));
+                Resize((int)(Math.Ceiling((double)(length + Count) / Capacity)));
             }
 
             // The write runs past the end of the array, so it is split into the part up to the end

@@ -32,6 +32,6 @@ namespace SystemMigrator.Utils
 
         void WaitForExit();
 
-        void WaitForTheInputIdle();
+        void WaitForInputIdle();
     }
 }

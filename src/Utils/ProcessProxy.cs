@@ -142,7 +142,7 @@ namespace SystemMigrator.Utils
         /// <summary>
         /// Wait until the inner buffer is flush
         /// </summary>
-        public void WaitForTheInputIdle()
+        public void WaitForInputIdle()
         {
             // Process throws for a process without a graphical interface, or one that has already
             // exited.
