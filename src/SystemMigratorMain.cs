@@ -29,7 +29,7 @@ namespace SystemMigrator
         /// <summary>
         /// Engine to perform all operations
         /// </summary>
-        private static ServiceEngine m_handlerController;
+        private static ServiceEngine m_serviceEngine;
 
         /// <summary>
         /// Start method
@@ -42,13 +42,13 @@ namespace SystemMigrator
             // The dispatcher holds the server so it can answer clients, and the server calls back
             // into the dispatcher, so both must exist before either starts.
             m_dispatcher = new MessageDispatcher(m_server);
-            m_handlerController = new ServiceEngine();
+            m_serviceEngine = new ServiceEngine();
 
             // Add references
             m_server.SetServerCallback(m_dispatcher);
 
             // Create Engine and start all threads
-            m_handlerController.CreateEngine(m_dispatcher);
+            m_serviceEngine.CreateEngine(m_dispatcher);
             
             // Start Server
             m_dispatcher.Start();
@@ -71,10 +71,10 @@ namespace SystemMigrator
             // Stop all threads
             m_dispatcher.Stop();
             // The engine is deleted only after the dispatcher has stopped handing it work.
-            m_handlerController.DeleteEngine();
+            m_serviceEngine.DeleteEngine();
 
             // Destroy components
-            m_handlerController.Dispose();
+            m_serviceEngine.Dispose();
 
             logger.Info("Service stopped");
         }

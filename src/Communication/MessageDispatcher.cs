@@ -205,18 +205,18 @@ namespace SystemMigrator.Communication
 
         private int OnSendMessageRequest(Message.Message message)
         {
-            int toalBytesTransmitted = -1;
+            int totalBytesTransmitted = -1;
 
             lock (m_sendMessageLock)
             {
                 logger.Debug("Sending message {0} with length {1} bytes", message.Id, message.Length);
 
-                toalBytesTransmitted = m_server.Send(message.GenerateHeader(), Message.Message.HeaderSize);
-                if (toalBytesTransmitted == Message.Message.HeaderSize)
+                totalBytesTransmitted = m_server.Send(message.GenerateHeader(), Message.Message.HeaderSize);
+                if (totalBytesTransmitted == Message.Message.HeaderSize)
                 {
                     if (message.Length > 0)
                     {
-                        toalBytesTransmitted += m_server.Send(message.Payload, (int)message.Length);
+                        totalBytesTransmitted += m_server.Send(message.Payload, (int)message.Length);
                     }
                 }
                 else
@@ -225,7 +225,7 @@ namespace SystemMigrator.Communication
                 }
             }
 
-            return toalBytesTransmitted;
+            return totalBytesTransmitted;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace SystemMigrator.Message
         /// <summary>
         /// The first 4 bytes of every header.
         /// </summary>
-        public static readonly uint SyncPattern = 4269021645u;
+        public static readonly uint SyncPattern = 0xFE7419CDu;
         public static readonly int HeaderSize = 12; //sync word + length + id
 
         public Message(MessageId id)
@@ -69,16 +69,16 @@ namespace SystemMigrator.Message
         /// </summary>
         public byte[] GenerateHeader()
         {
-            byte[] payload;
+            byte[] header;
             using (var memoryStream = new MemoryStream())
             {
                 memoryStream.Write(LittleEndianBitConverter.GetBytes(SyncPattern), 0, 4);
                 memoryStream.Write(LittleEndianBitConverter.GetBytes(Length), 0, 4);
                 memoryStream.Write(LittleEndianBitConverter.GetBytes((uint)Id), 0, 4);
-                payload = memoryStream.ToArray();
+                header = memoryStream.ToArray();
             }
 
-            return payload;
+            return header;
         }
 
         public override int GetHashCode()
@@ -98,8 +98,8 @@ namespace SystemMigrator.Message
         public override bool Equals(object obj)
         {
             bool equals = false;
-            var object2 = obj as Message;
-            if ((object2 != null) && (object2.Id == Id) && (object2.Length == Length) && Enumerable.SequenceEqual(object2.Payload ?? new byte[0], Payload ?? new byte[0]))
+            var other = obj as Message;
+            if ((other != null) && (other.Id == Id) && (other.Length == Length) && Enumerable.SequenceEqual(other.Payload ?? new byte[0], Payload ?? new byte[0]))
             {
                 equals = true;
             }
